@@ -1,0 +1,7 @@
+namespace NorleRio
+{
+	/// <summary>
+	/// ButtonClickEventHandler delegate
+	/// </summary>
+    public delegate void ButtonClickEventHandler(object sender, ButtonClickEventArgs e);        
+}
