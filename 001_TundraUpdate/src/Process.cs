@@ -8,7 +8,7 @@ namespace TundraUpdate
     class Process
     {
         [DllImport("Coredll.dll", SetLastError = true)]
-        private static extern int CreateProcess(string imageName, string cmdLine, IntPtr lpProcessAttributes, IntPtr lpThreadAttributes, int boolInheritHandles, int dwCreationFlags, IntPtr lpEnvironment, IntPtr lpszCurrentDir, IntPtr si, ProcessInfo pi);
+        private static extern int CreateProcess(string imageName, string cmdLine, IntPtr lpProcessAttributes, IntPtr lpThreadAttributes, int boolInheritHandles, int dwCreationFlags, IntPtr lpEnvironment, IntPtr lpszCurrentDir, IntPtr si, [In, Out] ProcessInfo pi);
 
         [DllImport("coredll.dll", SetLastError = true)]
         static extern int WaitForSingleObject(IntPtr Handle, int Wait);
@@ -74,6 +74,7 @@ namespace TundraUpdate
 
             return true;
         }
+        [StructLayout(LayoutKind.Sequential)]
         public class ProcessInfo
         {
             public int hProcess;
@@ -84,8 +85,8 @@ namespace TundraUpdate
 
         public static string ApplicationPath()
         {
-            string s = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.ToLower();
-            return System.IO.Path.GetDirectoryName(s);
+            string s = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath.ToLower();
+            return System.IO.Path.GetDirectoryName(s).Replace('/', '\\');
 
         }
     }

@@ -51,7 +51,7 @@ namespace TundraUpdate
             }
 
 
-             string controlUpd = String.Format("{0}\\Rcv\\{1}.cab", Process.ApplicationPath(), AppName) ;
+             string controlUpd = String.Format("{0}\\rcv\\{1}.cab", Process.ApplicationPath(), AppName) ;
  
              bool Failed = false;
 
@@ -95,7 +95,7 @@ namespace TundraUpdate
  
           Application.DoEvents();
  
-          string[] cabFiles = Directory.GetFiles(String.Format("{0}\\Rcv", Process.ApplicationPath()), "*.cab");
+          string[] cabFiles = Directory.GetFiles(String.Format("{0}\\rcv", Process.ApplicationPath()), "*.cab");
  
            foreach (string cab in cabFiles)
           {

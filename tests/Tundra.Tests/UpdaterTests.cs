@@ -1,0 +1,89 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tundra.Tests
+{
+    // U1: the updater as the driver program starts it, from \application\tpd.
+    public class UpdaterTests
+    {
+        const string AppFolder = "/application/tpd";
+        const string Rcv = AppFolder + "/rcv";
+
+        static string RepoFile(string relative)
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, relative)))
+            {
+                dir = dir.Parent;
+            }
+            return Path.Combine(dir.FullName, relative);
+        }
+
+        static void Run(string file, string args, string workDir)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo(file, args);
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = workDir;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process p = Process.Start(psi))
+            {
+                Assert.True(p.WaitForExit(60000), file + " did not end");
+            }
+        }
+
+        static void Install()
+        {
+            Directory.CreateDirectory(Rcv);
+            Directory.CreateDirectory("/windows");
+            string bin = Path.GetDirectoryName(typeof(TundraUpdate.frmMain).Assembly.Location);
+            foreach (string pattern in new string[] { "TundraUpdate.exe", "System.*.dll", "lib*oredll.so" })
+            {
+                foreach (string file in Directory.GetFiles(bin, pattern))
+                {
+                    File.Copy(file, Path.Combine(AppFolder, Path.GetFileName(file)), true);
+                }
+            }
+            File.Copy(RepoFile("stubs/wceload/wceload.exe"), "/windows/wceload.exe", true);
+            foreach (string old in Directory.GetFiles(Rcv))
+            {
+                File.Delete(old);
+            }
+        }
+
+        [Fact]
+        public void InstallsTheCabsInTheReceiveFolder()
+        {
+            Install();
+            string work = Path.Combine(Path.GetTempPath(), "u1-cab");
+            Directory.CreateDirectory(work);
+            File.WriteAllText(Path.Combine(work, "u1-new.txt"), "new program file");
+            File.WriteAllText(Path.Combine(work, "u1-other.txt"), "from another cab");
+            File.Delete(Path.Combine(AppFolder, "u1-new.txt"));
+            File.Delete(Path.Combine(AppFolder, "u1-other.txt"));
+            Run("gcab", "-c " + Rcv + "/TPD.cab u1-new.txt", work);
+            Run("gcab", "-c " + Rcv + "/Extra.cab u1-other.txt", work);
+
+            Run("mono", AppFolder + "/TundraUpdate.exe", AppFolder);
+
+            Assert.Equal("new program file", File.ReadAllText(Path.Combine(AppFolder, "u1-new.txt")));
+            Assert.Equal("from another cab", File.ReadAllText(Path.Combine(AppFolder, "u1-other.txt")));
+            Assert.Empty(Directory.GetFiles(Rcv));
+        }
+
+        [Fact]
+        public void KeepsADamagedCabAsBad()
+        {
+            Install();
+            File.WriteAllText(Rcv + "/TPD.cab", "not a cabinet");
+
+            Run("mono", AppFolder + "/TundraUpdate.exe", AppFolder);
+
+            Assert.False(File.Exists(Rcv + "/TPD.cab"));
+            Assert.Equal("not a cabinet", File.ReadAllText(Rcv + "/TPD.bad"));
+        }
+    }
+}
