@@ -47,7 +47,7 @@ namespace NorleRio
             string coreFilePath;
             _list = new Hashtable();
 
-            coreFilePath = @System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase + ".config";
+            coreFilePath = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath + ".config";
 
             if (filePath == null)
             {

@@ -11,7 +11,6 @@ using System;
 using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
-using Microsoft.WindowsCE.Forms;
 
 namespace NorleRio
 {

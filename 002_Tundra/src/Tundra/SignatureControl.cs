@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Collections;
-using Microsoft.WindowsCE.Forms;
 using Symbol;
 
 namespace Tundra

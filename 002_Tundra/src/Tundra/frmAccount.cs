@@ -11,10 +11,8 @@ using System.Windows.Forms;
 using System.Data.SqlServerCe;
 using System.Web;
 using Symbol.Barcode;
-using Microsoft.WindowsCE.Forms;
 using Microsoft.Win32;
 using NorleRio;
-using Symbol.Exceptions;
 
 namespace Tundra
 {

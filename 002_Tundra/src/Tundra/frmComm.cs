@@ -8,7 +8,6 @@ using NorleRio;
 using OpenNETCF.Net;
 using Tundra.WebReference;
 using Symbol.Barcode;
-using Symbol.ResourceCoordination;
 
 namespace Tundra
 {

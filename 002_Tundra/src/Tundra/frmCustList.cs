@@ -11,7 +11,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data.SqlServerCe ;
 using Symbol.Barcode;
-using Microsoft.WindowsCE.Forms;
 using NorleRio;
 
 namespace Tundra

@@ -36,6 +36,7 @@ namespace Tundra
             this.btnConfiguration = new System.Windows.Forms.Button();
             this.btnUtilities = new System.Windows.Forms.Button();
             this.btnExit = new System.Windows.Forms.Button();
+            this.btnPrint = new System.Windows.Forms.Button();
             this.tmrMain = new System.Windows.Forms.Timer();
             this.lblUpdateAvailable = new System.Windows.Forms.TextBox();
             this.SuspendLayout();
@@ -102,9 +103,18 @@ namespace Tundra
             this.btnUtilities.Visible = false;
             this.btnUtilities.Click += new System.EventHandler(this.btnUtilities_Click);
             // 
+            // btnPrint
+            // 
+            this.btnPrint.Location = new System.Drawing.Point(34, 197);
+            this.btnPrint.Name = "btnPrint";
+            this.btnPrint.Size = new System.Drawing.Size(172, 22);
+            this.btnPrint.TabIndex = 9;
+            this.btnPrint.Text = "PRINT";
+            this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
+            // 
             // btnExit
             // 
-            this.btnExit.Location = new System.Drawing.Point(34, 197);
+            this.btnExit.Location = new System.Drawing.Point(34, 231);
             this.btnExit.Name = "btnExit";
             this.btnExit.Size = new System.Drawing.Size(172, 22);
             this.btnExit.TabIndex = 8;
@@ -121,10 +131,10 @@ namespace Tundra
             // 
             this.lblUpdateAvailable.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.lblUpdateAvailable.ForeColor = System.Drawing.Color.Red;
-            this.lblUpdateAvailable.Location = new System.Drawing.Point(16, 221);
+            this.lblUpdateAvailable.Location = new System.Drawing.Point(16, 256);
             this.lblUpdateAvailable.Multiline = true;
             this.lblUpdateAvailable.Name = "lblUpdateAvailable";
-            this.lblUpdateAvailable.Size = new System.Drawing.Size(210, 72);
+            this.lblUpdateAvailable.Size = new System.Drawing.Size(210, 38);
             this.lblUpdateAvailable.TabIndex = 10;
             this.lblUpdateAvailable.TabStop = false;
             this.lblUpdateAvailable.Visible = false;
@@ -139,6 +149,7 @@ namespace Tundra
             this.ControlBox = false;
             this.Controls.Add(this.lblUpdateAvailable);
             this.Controls.Add(this.btnExit);
+            this.Controls.Add(this.btnPrint);
             this.Controls.Add(this.btnUtilities);
             this.Controls.Add(this.btnConfiguration);
             this.Controls.Add(this.btnBuildingScan);
@@ -164,6 +175,7 @@ namespace Tundra
         private System.Windows.Forms.Button btnConfiguration;
         private System.Windows.Forms.Button btnUtilities;
         private System.Windows.Forms.Button btnExit;
+        private System.Windows.Forms.Button btnPrint;
         private System.Windows.Forms.Button btnCommunication;
         private System.Windows.Forms.Timer tmrMain;
         private System.Windows.Forms.TextBox lblUpdateAvailable;

@@ -179,7 +179,7 @@ namespace Tundra
 
         private void btnCustomer_Click(object sender, System.EventArgs e)
         {
-            frmCustomer frmCust= new frmCustomer();
+            frmCustList frmCust= new frmCustList();
             frmCust.ShowDialog();
             frmCust.Dispose();
             frmCust = null;

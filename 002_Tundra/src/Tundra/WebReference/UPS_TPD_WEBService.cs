@@ -473,4 +473,148 @@ namespace Tundra.WebReference {
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
     public class RetailInventoryRequest : XmlRequest {
     }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class RetailInventoryResponse : XmlResponse {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class BuildingScanRequest : XmlRequest {
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("scans")]
+        public XmlBuildingScan[] scans;
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class BuildingScanResponse : XmlResponse {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class PlannedStopsByLoopRequest : XmlRequest {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class PlannedStopsByLoopResponse : XmlResponse {
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("deliveries")]
+        public XmlPlannedDeliveryStop[] deliveries;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("pickups")]
+        public XmlPlannedPickupStop[] pickups;
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class TimeSyncRequest : XmlRequest {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class TimeSyncResponse : XmlResponse {
+        
+        /// <remarks/>
+        public System.DateTime localTime;
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class PlannedDeliveryRequest : XmlRequest {
+        
+        /// <remarks/>
+        public XmlPlannedDeliveryStop stop;
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class PlannedDeliveryResponse : XmlStopResponse {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class FinalPickupRequest : XmlRequest {
+        
+        /// <remarks/>
+        public XmlFinalPickupStop stop;
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class FinalPickupResponse : XmlStopResponse {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class LocationCfgRequest : XmlRequest {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class LocationCfgResponse : XmlResponse {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class InterimDeliveryRequest : XmlRequest {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class InterimDeliveryResponse : XmlResponse {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class CustomersByLoopRequest : XmlRequest {
+    }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://wwwapps.ups.com/tpd/tpd.xsd")]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    public class CustomersByLoopResponse : XmlResponse {
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("customers")]
+        public XmlAddress[] customers;
+    }
 }

@@ -62,4 +62,44 @@ namespace Tundra.WebTODReference {
         
         public ErrorDetails error;
     }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://upsapps.dalsalor.com/tod/tod.xsd")]
+    public class ErrorDetails {
+        
+        public string reason;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://upsapps.dalsalor.com/tod/tod.xsd")]
+    public class UpdateRequest {
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
+        public string key;
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
+        public string appAbbr;
+        
+        public long version;
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
+        public string serialNum;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://upsapps.dalsalor.com/tod/tod.xsd")]
+    public class UpdateResponse {
+        
+        public bool success;
+        
+        public ErrorDetails error;
+        
+        public long version;
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] cab;
+    }
 }
