@@ -85,8 +85,10 @@ namespace TundraUpdate
 
         public static string ApplicationPath()
         {
-            string s = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath.ToLower();
-            return System.IO.Path.GetDirectoryName(s).Replace('/', '\\');
+            string s = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.ToLower();
+            // Mono takes a program started by its device path (\application\tpd\tpd.exe) as relative to the current folder
+            s = s.IndexOf('\\') >= 0 ? s.Substring(s.IndexOf('\\')) : new Uri(s).LocalPath;
+            return System.IO.Path.GetDirectoryName(s.Replace('\\', '/')).Replace('/', '\\');
 
         }
     }

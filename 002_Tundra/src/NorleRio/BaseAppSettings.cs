@@ -47,7 +47,9 @@ namespace NorleRio
             string coreFilePath;
             _list = new Hashtable();
 
-            coreFilePath = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath + ".config";
+            coreFilePath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
+            // Mono takes a program started by its device path (\application\tpd\TPD.exe) as relative to the current folder
+            coreFilePath = (coreFilePath.IndexOf('\\') >= 0 ? coreFilePath.Substring(coreFilePath.IndexOf('\\')) : new Uri(coreFilePath).LocalPath) + ".config";
 
             if (filePath == null)
             {

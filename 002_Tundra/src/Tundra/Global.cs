@@ -157,8 +157,10 @@ namespace Tundra
 
         public static string ApplicationPath()
         {
-            string exe = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath;
-            return Path.GetDirectoryName(exe).Replace('/', '\\');
+            string exe = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
+            // Mono takes a program started by its device path (\application\tpd\TPD.exe) as relative to the current folder
+            exe = exe.IndexOf('\\') >= 0 ? exe.Substring(exe.IndexOf('\\')) : new Uri(exe).LocalPath;
+            return Path.GetDirectoryName(exe.Replace('\\', '/')).Replace('/', '\\');
         }
 
         // the device's serial number

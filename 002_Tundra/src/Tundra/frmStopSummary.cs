@@ -315,7 +315,7 @@ namespace Tundra
 			this.Controls.Add(this.lblSummary);
 			this.MinimizeBox = false;
 			this.Name = "frmStopSummary";
-			this.Text = "DALSALOR TPD";
+			this.Text = "Parcel TPD";
 			this.Load += new System.EventHandler(this.frmStopSummary_Load);
 			this.ResumeLayout(false);
 		}
