@@ -56,10 +56,16 @@ if [ "${1:-}" = tpd ]; then
     touch "$TPD_SCANNER_FILE"
 fi
 
+# the device's screen: every form full-screen, as on the handheld (matchbox, no title bars)
 if [ ! -e "/tmp/.X11-unix/X${display#:}" ]; then
     Xvfb "$display" -screen 0 240x320x24 >/dev/null 2>&1 &
     sleep 1
+    DISPLAY=$display matchbox-window-manager -use_titlebar no >/dev/null 2>&1 &
 fi
+# A DejaVu Sans whose line is no taller than Font.Height: without it Mono draws no text on 18- and
+# 20-px buttons (see stubs/fonts/fit-dejavu.py).
+/usr/bin/python3 "$root/stubs/fonts/fit-dejavu.py" /tmp/tpd-fonts
+export FONTCONFIG_FILE=/tmp/tpd-fonts/fonts.conf
 export DISPLAY=$display MONO_IOMAP=all LD_PRELOAD=$app/libttymodem.so
 cd "$app"
 case "${1:-}" in
