@@ -93,47 +93,54 @@ namespace Tundra.Tests
         }
 
         // Shows the first screen modally and runs the steps; all of them must have run when it
-        // closes.
+        // closes. A step runs from the screen's message queue, not from the timer's tick, so the
+        // timer goes on ticking in the dialogs that the step opens.
         public static void Drive(Form first, params Step[] steps)
         {
             int next = 0;
+            bool pending = false;
             Exception failure = null;
             DateTime deadline = DateTime.Now.AddSeconds(60);
             Timer timer = new Timer();
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                timer.Stop();
                 Form top = Top();
-                if (failure != null || DateTime.Now > deadline)
+                if (pending || top == null)
                 {
-                    if (failure == null)
-                    {
-                        failure = new TimeoutException("waiting for step " + next + ", on top: " + (top == null ? "nothing" : top.GetType().Name));
-                    }
-                    if (top != null)
-                    {
-                        top.DialogResult = DialogResult.Cancel;
-                        top.Close();
-                    }
-                    timer.Start();
                     return;
                 }
-                if (next < steps.Length && top != null && steps[next].When(top))
+                if (failure == null && DateTime.Now > deadline)
+                {
+                    failure = new TimeoutException("waiting for step " + next + ", on top: " + top.GetType().Name);
+                }
+                if (failure != null)
+                {
+                    pending = true;
+                    top.BeginInvoke((MethodInvoker)delegate
+                    {
+                        pending = false;
+                        top.DialogResult = DialogResult.Cancel;
+                    });
+                    return;
+                }
+                if (next < steps.Length && steps[next].When(top))
                 {
                     Step step = steps[next++];
-                    timer.Start();
-                    try
+                    pending = true;
+                    top.BeginInvoke((MethodInvoker)delegate
                     {
-                        step.Do(top);
-                    }
-                    catch (Exception e)
-                    {
-                        failure = e is TargetInvocationException ? e.InnerException : e;
-                    }
-                    return;
+                        pending = false;
+                        try
+                        {
+                            step.Do(top);
+                        }
+                        catch (Exception e)
+                        {
+                            failure = failure ?? (e is TargetInvocationException ? e.InnerException : e);
+                        }
+                    });
                 }
-                timer.Start();
             };
             System.Threading.ThreadExceptionEventHandler uncaught = delegate(object sender, System.Threading.ThreadExceptionEventArgs e)
             {
