@@ -92,6 +92,13 @@ namespace Tundra.Tests
             return value;
         }
 
+        public static void Sql(string sql)
+        {
+            SqlStmt stmt = new SqlStmt();
+            stmt.ExecuteNonQuery(sql);
+            stmt.Close();
+        }
+
         public static string Text(string sql)
         {
             SqlStmt stmt = new SqlStmt();
