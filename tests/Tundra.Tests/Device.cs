@@ -20,6 +20,9 @@ namespace Tundra.Tests
         {
             File.WriteAllText(ScannerFile, "");
             Environment.SetEnvironmentVariable("TPD_SCANNER_FILE", ScannerFile);
+            // the handheld's screen shows each form full-screen, as the start command's does
+            System.Diagnostics.Process.Start("matchbox-window-manager", "-use_titlebar no");
+            System.Threading.Thread.Sleep(500);
         }
 
         public static string RepoFile(string relative)
@@ -132,6 +135,19 @@ namespace Tundra.Tests
             process.StandardOutput.ReadLine();    // listening
             MyAppSettings.Default.URL = Url("tpd");
             MyAppSettings.Default.TODurl = Url("tod");
+            MyAppSettings.Default.Save();
+        }
+
+        // Commissions this device with the services, through the program's TOD client.
+        public void Commission()
+        {
+            WebTODReference.TODService tod = new WebTODReference.TODService();
+            tod.Url = Url("tod");
+            WebTODReference.CommissionRequest req = new WebTODReference.CommissionRequest();
+            req.appAbbr = "TPD";
+            req.locCode = MyAppSettings.Default.Contract;
+            req.serialNum = Global.GetRegDeviceID();
+            MyAppSettings.Default.TODKey = tod.Commission(req).key;
             MyAppSettings.Default.Save();
         }
 
