@@ -95,7 +95,7 @@ namespace Tundra.Tests
                 File.WriteAllText(server.Folder + "/updates/TPD_9.0.0.0.cab", "newer program");
                 string shownId = null;
                 Ui.Drive(new frmMain(),
-                    Ui.On<frmSplash>(f => Ui.Get<Button>(f, "btnOk").Enabled, f => Ui.Click(f, "btnOk")),
+                    Device.SplashOk(),
                     Ui.On<frmMain>(f => Ui.Click(f, "btnConfiguration")),
                     Ui.On<frmDriver>(f =>
                     {
@@ -103,7 +103,7 @@ namespace Tundra.Tests
                         shownId = Ui.Get<Label>(f, "lblCommissionID").Text;
                         Ui.Click(f, "btnOK");
                     }),
-                    Ui.On<frmMain>(f => Ui.Click(f, "btnExit")));
+                    Ui.On<frmMain>(f => f.Close()));
 
                 Assert.True(MyAppSettings.Default.Commissioned);
                 Assert.Equal(MyAppSettings.Default.TODKey.Substring(0, 6) + "***", shownId);
@@ -113,11 +113,11 @@ namespace Tundra.Tests
 
                 bool onRoad = false;
                 Ui.Drive(new frmMain(),
-                    Ui.On<frmSplash>(f => Ui.Get<Button>(f, "btnOk").Enabled, f => Ui.Click(f, "btnOk")),
+                    Device.SplashOk(),
                     Ui.On<frmMain>(f =>
                     {
                         onRoad = Ui.Get<Button>(f, "btnOnRoad").Enabled;
-                        Ui.Click(f, "btnExit");
+                        f.Close();
                     }));
                 Assert.True(onRoad);
             }

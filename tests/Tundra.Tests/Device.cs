@@ -42,7 +42,13 @@ namespace Tundra.Tests
             Settings(true);
             NewDatabase();
             Ui.Drive(new frmSplash(),
-                Ui.On<frmSplash>(f => Ui.Get<System.Windows.Forms.Button>(f, "btnOk").Enabled, f => Ui.Click(f, "btnOk")));
+                SplashOk());
+        }
+
+        // The splash's Ok, once the splash has made the tables and imported the inbox.
+        public static Ui.Step SplashOk()
+        {
+            return Ui.On<frmSplash>(f => Ui.Get<System.Windows.Forms.Button>(f, "btnOk").Enabled, f => Ui.Click(f, "btnOk"));
         }
 
         public static void NewDatabase()

@@ -41,7 +41,7 @@ namespace Tundra.Tests
         {
             string status = null;
             Ui.Step[] steps = new Ui.Step[4 + messages.Length];
-            steps[0] = Ui.On<frmSplash>(f => Ui.Get<Button>(f, "btnOk").Enabled, f => Ui.Click(f, "btnOk"));
+            steps[0] = Device.SplashOk();
             steps[1] = Ui.On<frmMain>(f => Ui.Click(f, "btnCommunication"));
             steps[2] = Ui.On<frmComm>(f =>
             {
@@ -51,7 +51,7 @@ namespace Tundra.Tests
                 Ui.Click(f, "btnDone");
             });
             messages.CopyTo(steps, 3);
-            steps[3 + messages.Length] = Ui.On<frmMain>(f => Ui.Click(f, "btnExit"));
+            steps[3 + messages.Length] = Ui.On<frmMain>(f => f.Close());
             Ui.Drive(new frmMain(), steps);
             return status;
         }
@@ -201,8 +201,8 @@ namespace Tundra.Tests
         {
             Device.Start();
             bool closed = false;
-            Ui.Drive(new frmMain(),
-                Ui.On<frmSplash>(f => Ui.Get<Button>(f, "btnOk").Enabled, f => Ui.Click(f, "btnOk")),
+            Ui.DriveToExit(new frmMain(),
+                Device.SplashOk(),
                 Ui.On<frmMain>(f =>
                 {
                     Ui.Click(f, "btnExit");

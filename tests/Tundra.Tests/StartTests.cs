@@ -14,11 +14,11 @@ namespace Tundra.Tests
             Device.NewDatabase();
             bool workEnabled = false;
             Ui.Drive(new frmMain(),
-                Ui.On<frmSplash>(f => Ui.Get<Button>(f, "btnOk").Enabled, f => Ui.Click(f, "btnOk")),
+                Device.SplashOk(),
                 Ui.On<frmMain>(f =>
                 {
                     workEnabled = Ui.Get<Button>(f, "btnOnRoad").Enabled && Ui.Get<Button>(f, "btnBuildingScan").Enabled;
-                    Ui.Click(f, "btnExit");
+                    f.Close();
                 }));
 
             Assert.True(workEnabled);
@@ -36,12 +36,12 @@ namespace Tundra.Tests
             Device.NewDatabase();
             bool onRoad = true, configuration = false;
             Ui.Drive(new frmMain(),
-                Ui.On<frmSplash>(f => Ui.Get<Button>(f, "btnOk").Enabled, f => Ui.Click(f, "btnOk")),
+                Device.SplashOk(),
                 Ui.On<frmMain>(f =>
                 {
                     onRoad = Ui.Get<Button>(f, "btnOnRoad").Enabled;
                     configuration = Ui.Get<Button>(f, "btnConfiguration").Enabled;
-                    Ui.Click(f, "btnExit");
+                    f.Close();
                 }));
 
             Assert.False(onRoad);
@@ -54,7 +54,7 @@ namespace Tundra.Tests
             Device.Start();
             bool before = true, after = false;
             Ui.Drive(new frmMain(),
-                Ui.On<frmSplash>(f => Ui.Get<Button>(f, "btnOk").Enabled, f => Ui.Click(f, "btnOk")),
+                Device.SplashOk(),
                 Ui.On<frmMain>(f =>
                 {
                     before = Ui.Get<TextBox>(f, "lblUpdateAvailable").Visible;
@@ -62,7 +62,7 @@ namespace Tundra.Tests
                     Ui.Raise(f, "tmrMain_Tick");
                     after = Ui.Get<TextBox>(f, "lblUpdateAvailable").Visible;
                     File.Delete(Device.AppFolder + "/rcv/TPD.cab");
-                    Ui.Click(f, "btnExit");
+                    f.Close();
                 }));
 
             Assert.False(before);

@@ -97,8 +97,38 @@ namespace Tundra.Tests
         // timer goes on ticking in the dialogs that the step opens.
         public static void Drive(Form first, params Step[] steps)
         {
+            DriveHere(first, steps);
+        }
+
+        // On a thread of its own, as a program has: the main menu's EXIT ends all the message
+        // loops of its thread.
+        public static void DriveToExit(Form first, params Step[] steps)
+        {
+            Exception error = null;
+            System.Threading.Thread ui = new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    DriveHere(first, steps);
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            ui.Start();
+            ui.Join();
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
+        }
+
+        static void DriveHere(Form first, Step[] steps)
+        {
             int next = 0;
             bool pending = false;
+            Form settled = null;
             Exception failure = null;
             DateTime deadline = DateTime.Now.AddSeconds(60);
             Timer timer = new Timer();
@@ -108,6 +138,12 @@ namespace Tundra.Tests
                 Form top = Top();
                 if (pending || top == null)
                 {
+                    return;
+                }
+                if (top != settled)
+                {
+                    // a screen acts once it has been on top for a whole tick
+                    settled = top;
                     return;
                 }
                 if (failure == null && DateTime.Now > deadline)
@@ -128,6 +164,7 @@ namespace Tundra.Tests
                 {
                     Step step = steps[next++];
                     pending = true;
+                    settled = null;
                     top.BeginInvoke((MethodInvoker)delegate
                     {
                         pending = false;
@@ -153,6 +190,14 @@ namespace Tundra.Tests
             timer.Dispose();
             Application.ThreadException -= uncaught;
             first.Dispose();
+            // the program makes one main menu, whose timers end with it; here they end with the test
+            foreach (FieldInfo field in first.GetType().GetFields(Members))
+            {
+                if (field.FieldType == typeof(Timer))
+                {
+                    ((Timer)field.GetValue(first)).Dispose();
+                }
+            }
             if (failure != null)
             {
                 throw new Exception("step " + next + " failed", failure);

@@ -8,20 +8,10 @@ using Xunit;
 namespace Tundra.Tests
 {
     // U1: the updater as the driver program starts it, from \application\tpd.
-    public class UpdaterTests
+    public class UpdaterTests : IDisposable
     {
         const string AppFolder = "/application/tpd";
         const string Rcv = AppFolder + "/rcv";
-
-        static string RepoFile(string relative)
-        {
-            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, relative)))
-            {
-                dir = dir.Parent;
-            }
-            return Path.Combine(dir.FullName, relative);
-        }
 
         static void Run(string file, string args, string workDir)
         {
@@ -47,10 +37,23 @@ namespace Tundra.Tests
                     File.Copy(file, Path.Combine(AppFolder, Path.GetFileName(file)), true);
                 }
             }
-            File.Copy(RepoFile("stubs/wceload/wceload.exe"), "/windows/wceload.exe", true);
+            File.Copy(Device.RepoFile("stubs/wceload/wceload.exe"), "/windows/wceload.exe", true);
+            // an installed driver program would be started at the end: it waits aside
+            if (File.Exists(AppFolder + "/TPD.exe"))
+            {
+                File.Move(AppFolder + "/TPD.exe", AppFolder + "/TPD.exe.aside");
+            }
             foreach (string old in Directory.GetFiles(Rcv))
             {
                 File.Delete(old);
+            }
+        }
+
+        public void Dispose()
+        {
+            if (File.Exists(AppFolder + "/TPD.exe.aside"))
+            {
+                File.Move(AppFolder + "/TPD.exe.aside", AppFolder + "/TPD.exe");
             }
         }
 
