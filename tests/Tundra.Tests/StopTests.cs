@@ -12,6 +12,8 @@ namespace Tundra.Tests
         const string Cod = "1Z1234560412345679";     // service 04: COD
         const string Plain = "1Z1234560176543215";
         const string Extra = "1Z1234560155555555";
+        const string Exchange = "1Z1234560811111111";    // service 08: exchange
+        const string PackCollect = "1Z1234560722222223"; // service 07: pack and collect
 
         static void Customer(Form f, string name, string postal)
         {
@@ -129,13 +131,15 @@ namespace Tundra.Tests
                 }),
                 Ui.On<frmDeliveryList>(f => Packages(f) == 1, f => Device.Scan(Plain)),
                 Ui.On<frmDeliveryList>(f => Packages(f) == 2, f => Device.Scan(Extra)),
-                Ui.On<frmDeliveryList>(f => Packages(f) == 3, f =>
+                Ui.On<frmDeliveryList>(f => Packages(f) == 3, f => Device.Scan(Exchange)),
+                Ui.On<frmDeliveryList>(f => Packages(f) == 4, f => Device.Scan(PackCollect)),
+                Ui.On<frmDeliveryList>(f => Packages(f) == 5, f =>
                 {
                     Ui.Select(f, "listView", 2);
                     Ui.Raise(f, "listView_ItemActivate");
                 }),
                 Ui.On<frmDelPkgEdit>(f => Ui.Click(f, "btnVoid")),
-                Ui.On<frmDeliveryList>(f => Packages(f) == 2, f => Ui.Click(f, "btnStop")),
+                Ui.On<frmDeliveryList>(f => Packages(f) == 4, f => Ui.Click(f, "btnStop")),
                 Ui.On<frmStopSummary>(f =>
                 {
                     SignatureControl pad = Ui.Get<SignatureControl>(f, "sigPad");
@@ -155,15 +159,40 @@ namespace Tundra.Tests
                     Ui.Get<CheckBox>(f, "chkCash").Checked = true;
                     Ui.Click(f, "btnDone");
                 }),
+                Ui.On<frmStopUpdate>(f =>
+                {
+                    Ui.Select(f, "listView", 2);
+                    Ui.Raise(f, "listView_ItemActivate");
+                }),
+                Ui.On<frmExPac>(f => Device.Scan("1Z999AA10123456784")),
+                Ui.On<frmExPac>(f => f.txtReturnLbl.Text.Length == 18, f => Ui.Click(f, "btnDone")),
+                Ui.On<frmStopUpdate>(f =>
+                {
+                    Ui.Select(f, "listView", 3);
+                    Ui.Raise(f, "listView_ItemActivate");
+                }),
+                Ui.On<frmExPac>(f =>
+                {
+                    f.txtReturnLbl.Text = "PC9999999";
+                    Ui.Click(f, "btnDone");
+                }),
+                Ui.Message("Invalid Box Type"),
+                Ui.On<frmExPac>(f =>
+                {
+                    f.txtReturnLbl.Text = "PC0000001";
+                    Ui.Click(f, "btnDone");
+                }),
                 Ui.On<frmStopUpdate>(f => Ui.Click(f, "btnDone")),
                 Ui.Message("Complete this stop?", DialogResult.Yes));
 
             Assert.Equal("C", Device.Text("SELECT status FROM stop WHERE custname = 'ZED SHOP'"));
             Assert.Equal("JOE SMITH", Device.Text("SELECT sigconfirm FROM stop"));
-            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM stop WHERE residential = 1 AND points IS NOT NULL AND pkgs = 2"));
+            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM stop WHERE residential = 1 AND points IS NOT NULL AND pkgs = 4"));
             Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = '" + Cod + "' AND status = 'DEL' AND amtdue = 45.5 AND amtcol = 45.5"));
             Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = '" + Plain + "' AND status = 'DEL'"));
             Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = '" + Extra + "' AND status = 'VOI'"));
+            Assert.Equal("1Z999AA10123456784", Device.Text("SELECT returnlbl FROM packages WHERE trackno = '" + Exchange + "' AND expac = 1"));
+            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = '" + PackCollect + "' AND expac = 1 AND status = 'DEL'"));
 
             string routeLine = null;
             frmRoute route = new frmRoute();
