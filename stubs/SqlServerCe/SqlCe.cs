@@ -50,18 +50,10 @@ namespace System.Data.SqlServerCe
 
         public SqlCeConnection(string connectString)
         {
-            ConnectionString = connectString;
             path = DataSource(connectString);
         }
 
-        public string ConnectionString { get; }
-
         internal SqliteConnection Sqlite { get; private set; }
-
-        public ConnectionState State
-        {
-            get { return Sqlite == null ? ConnectionState.Closed : ConnectionState.Open; }
-        }
 
         public void Open()
         {
@@ -135,11 +127,6 @@ namespace System.Data.SqlServerCe
     public class SqlCeParameterCollection
     {
         internal readonly List<SqlCeParameter> Items = new List<SqlCeParameter>();
-
-        public int Count
-        {
-            get { return Items.Count; }
-        }
 
         public SqlCeParameter Add(SqlCeParameter parameter)
         {

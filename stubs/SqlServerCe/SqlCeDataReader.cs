@@ -29,11 +29,6 @@ namespace System.Data.SqlServerCe
             }
         }
 
-        public int FieldCount
-        {
-            get { return names.Length; }
-        }
-
         public bool Read()
         {
             if (closed)

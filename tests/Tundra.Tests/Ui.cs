@@ -28,11 +28,6 @@ namespace Tundra.Tests
             Get<Button>(form, button).PerformClick();
         }
 
-        public static void Type(Form form, string textBox, string text)
-        {
-            Get<TextBox>(form, textBox).Text = text;
-        }
-
         // Calls an event handler of the screen, as its control would (a timer tick, a list's
         // item activation).
         public static void Raise(Form form, string handler)
