@@ -46,6 +46,8 @@ namespace Tundra.Tests
             Assert.Equal(30, saved.Retention);
             Assert.Equal(Global.PostalRegions.NUM5, saved.PostalRegion);
             Assert.Equal(Global.LanguageCodes.FRENCH_CANADA, saved.LanguageCode);
+            Assert.Equal("fr", Global.Languages[saved.LanguageCode]);
+            Assert.Equal("en", Global.Languages[(Global.LanguageCodes)(-1)]);
             using (frmDriver again = new frmDriver())
             {
                 Assert.Equal("Annuler", Ui.Get<Button>(again, "btnCancel").Text);

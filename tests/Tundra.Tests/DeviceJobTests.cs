@@ -110,7 +110,8 @@ namespace Tundra.Tests
             string output = Path.Combine(Path.GetTempPath(), "tundra-tests-printer.txt");
             File.Delete(output);
             string port = Path.Combine(Environment.CurrentDirectory, "COM4");
-            Process printer = Process.Start("sh", Device.RepoFile("stubs/printer/printer.sh") + " " + port + " " + output);
+            // in a process group of its own, so that the stand-in and its socat end together
+            Process printer = Process.Start("setsid", "sh " + Device.RepoFile("stubs/printer/printer.sh") + " " + port + " " + output);
             try
             {
                 for (int i = 0; i < 100 && !File.Exists(port); i++)
@@ -127,8 +128,8 @@ namespace Tundra.Tests
             }
             finally
             {
-                Process.Start("pkill", "-P " + printer.Id).WaitForExit();
-                printer.Kill();
+                Process.Start("kill", "-- -" + printer.Id).WaitForExit();
+                printer.WaitForExit();
             }
 
             string report = File.ReadAllText(output);

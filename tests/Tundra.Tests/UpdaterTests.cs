@@ -30,7 +30,7 @@ namespace Tundra.Tests
             Directory.CreateDirectory(Rcv);
             Directory.CreateDirectory("/windows");
             string bin = Path.GetDirectoryName(typeof(TundraUpdate.frmMain).Assembly.Location);
-            foreach (string pattern in new string[] { "TundraUpdate.exe", "System.*.dll", "lib*oredll.so" })
+            foreach (string pattern in new string[] { "TundraUpdate.exe", "System.*.dll", "lib*.so" })
             {
                 foreach (string file in Directory.GetFiles(bin, pattern))
                 {

@@ -4,7 +4,6 @@
  * for customers, stops and packages (check digits, postal codes, package counts, stop numbering).
  */
 using System;
-using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.Drawing;
 using System.Globalization;
@@ -22,11 +21,16 @@ namespace Tundra
         public static PhoneRadio phoneRadio = new PhoneRadio();
 
         public enum LanguageCodes { ENGLISH, FRENCH_CANADA };
-        public static Dictionary<LanguageCodes, string> Languages = new Dictionary<LanguageCodes, string>
+        public static LanguageNames Languages = new LanguageNames();
+
+        // The language sent to the services: French for FRENCH_CANADA, else English, as GetLang.
+        public class LanguageNames
         {
-            { LanguageCodes.ENGLISH, "en" },
-            { LanguageCodes.FRENCH_CANADA, "fr" }
-        };
+            public string this[LanguageCodes code]
+            {
+                get { return code == LanguageCodes.FRENCH_CANADA ? "fr" : "en"; }
+            }
+        }
 
         // in the order of frmDriver's list
         public enum PostalRegions { CANADA, NUM4, NUM5, OPTIONAL };
