@@ -1,15 +1,12 @@
 // Stand-in for the handheld's phone radio (GPRS), switched on by the web service proxy
 // (WebReference/Reference.cs) when GPRS is enabled. This machine's network is always up,
-// so switching on only records that the radio is on.
+// so switching on does nothing.
 namespace Tundra
 {
     public class PhoneRadio
     {
-        public bool IsOn { get; private set; }
-
         public void SwitchOn()
         {
-            IsOn = true;
         }
     }
 }

@@ -57,8 +57,6 @@ namespace System.Data.SqlServerCe
 
         public void Open()
         {
-            if (Sqlite != null)
-                throw new InvalidOperationException("The connection is already open.");
             if (!File.Exists(path))
                 throw new SqlCeException("The database file cannot be found: " + path);
             // Synchronous=Off: SQLite leaves flushing to the system, so the program's one-row-at-a-time
@@ -181,8 +179,6 @@ namespace System.Data.SqlServerCe
 
         private T Run<T>(Func<SqliteCommand, T> action)
         {
-            if (Connection == null || Connection.Sqlite == null)
-                throw new InvalidOperationException("The command needs an open connection.");
             using (SqliteCommand command = new SqliteCommand(SqlCeTranslate.Sql(CommandText), Connection.Sqlite))
             {
                 foreach (SqlCeParameter p in Parameters.Items)

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Globalization;
-using System.Text;
 using Mono.Data.Sqlite;
 
 namespace System.Data.SqlServerCe
@@ -14,7 +13,6 @@ namespace System.Data.SqlServerCe
         private readonly string[] names;
         private readonly List<object[]> rows = new List<object[]>();
         private int row = -1;
-        private bool closed;
 
         internal SqlCeDataReader(SqliteDataReader reader)
         {
@@ -31,22 +29,14 @@ namespace System.Data.SqlServerCe
 
         public bool Read()
         {
-            if (closed)
-                throw new InvalidOperationException("The data reader is closed.");
             if (row < rows.Count)
                 row++;
             return row < rows.Count;
         }
 
-        public void Close()
-        {
-            closed = true;
-        }
+        public void Close() { }
 
-        public void Dispose()
-        {
-            Close();
-        }
+        public void Dispose() { }
 
         // Column names match in any case ("MANIDATE" finds manidate).
         public int GetOrdinal(string name)
@@ -87,39 +77,23 @@ namespace System.Data.SqlServerCe
             return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
         }
 
+        // Dates are stored as text in the one form the stand-in writes.
         public DateTime GetDateTime(int ordinal)
         {
-            object value = NotNull(ordinal);
-            DateTime date;
-            if (value is DateTime)
-                return (DateTime)value;
-            if (value is string && SqlCeTranslate.TryParseDate((string)value, out date))
-                return date;
-            throw new InvalidCastException("Column " + names[ordinal] + " holds '" + value + "', which is not a date.");
+            return DateTime.ParseExact((string)NotNull(ordinal), SqlCeTranslate.DateForm, CultureInfo.InvariantCulture);
         }
 
         // Copies up to length bytes from dataIndex into buffer at bufferIndex; returns the count.
         public long GetBytes(int ordinal, long dataIndex, byte[] buffer, int bufferIndex, int length)
         {
-            object value = NotNull(ordinal);
-            byte[] data = value as byte[];
-            if (data == null && value is string)
-                data = Encoding.UTF8.GetBytes((string)value);
-            if (data == null)
-                throw new InvalidCastException("Column " + names[ordinal] + " holds no bytes.");
-            if (buffer == null)
-                return data.Length;
-            int count = (int)Math.Max(0, Math.Min(length, data.Length - dataIndex));
+            byte[] data = (byte[])NotNull(ordinal);
+            int count = (int)Math.Min(length, data.Length - dataIndex);
             Array.Copy(data, dataIndex, buffer, bufferIndex, count);
             return count;
         }
 
         private object Value(int ordinal)
         {
-            if (closed)
-                throw new InvalidOperationException("The data reader is closed.");
-            if (row < 0 || row >= rows.Count)
-                throw new InvalidOperationException("There is no current row; call Read first.");
             return rows[row][ordinal] ?? DBNull.Value;
         }
 

@@ -11,12 +11,9 @@ namespace System.Data.SqlServerCe
     {
         internal const string DateForm = "yyyy-MM-dd HH:mm:ss";
 
-        // Forms a stored date may have; SqlHelper writes 'yyyyMMdd HH:mm:ss'.
-        private static readonly string[] DateForms =
-        {
-            "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-dd HH:mm", "yyyy-MM-dd",
-            "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-ddTHH:mm:ss.FFFFFFF", "yyyyMMdd HH:mm:ss", "yyyyMMdd",
-        };
+        // The forms of the dates in the program's SQL: {ts '...'}, {d '...'} and SqlHelper's
+        // 'yyyyMMdd HH:mm:ss'.
+        private static readonly string[] DateForms = { DateForm, "yyyy-MM-dd", "yyyyMMdd HH:mm:ss" };
 
         // One pass, left to right: a string literal is taken whole, so nothing inside it changes.
         private static readonly Regex Token = new Regex(
@@ -27,24 +24,21 @@ namespace System.Data.SqlServerCe
 
         private static readonly Regex SqlHelperDate = new Regex(@"^'\d{8} \d\d:\d\d:\d\d'$");
 
-        private static readonly Regex TableDefinition = new Regex(@"^\s*(?:create|alter)\s+table\b", RegexOptions.IgnoreCase);
+        private static readonly Regex TableDefinition = new Regex(@"^\s*create\s+table\b", RegexOptions.IgnoreCase);
 
         private static readonly Regex Identity = new Regex(
-            @"\bint\s+identity\s*\(\s*\d+\s*,\s*\d+\s*\)(?:\s+not\s+null)?(?:\s+primary\s+key)?", RegexOptions.IgnoreCase);
+            @"\bint\s+identity\s*\(\s*\d+\s*,\s*\d+\s*\)\s+primary\s+key", RegexOptions.IgnoreCase);
 
         // A column name and its type, e.g. "(sent BIT" or ", contractid nchar(7)".
         private static readonly Regex ColumnType = new Regex(
-            @"(?<head>(?:[(,]|\badd(?:\s+column)?)\s*(?:""[^""]*""|\[[^\]]*\]|\w+)\s+)(?<type>[a-z]+)(?:\s*\(\s*\d+\s*(?:,\s*\d+\s*)?\))?",
-            RegexOptions.IgnoreCase);
+            @"(?<head>[(,]\s*\w+\s+)(?<type>[a-z]+)(?:\s*\(\s*\d+\s*\))?", RegexOptions.IgnoreCase);
 
-        // SQL Server Compact types to SQLite's. Text compares without case, as in SQL Server Compact.
+        // The program's SQL Server Compact types to SQLite's. Text compares without case, as in
+        // SQL Server Compact.
         private static readonly Dictionary<string, string> Types = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            { "nchar", "TEXT COLLATE NOCASE" }, { "nvarchar", "TEXT COLLATE NOCASE" }, { "ntext", "TEXT COLLATE NOCASE" },
-            { "datetime", "TEXT" },
-            { "bit", "INTEGER" }, { "tinyint", "INTEGER" }, { "smallint", "INTEGER" }, { "int", "INTEGER" }, { "bigint", "INTEGER" },
-            { "float", "REAL" }, { "real", "REAL" }, { "money", "REAL" }, { "numeric", "REAL" },
-            { "image", "BLOB" }, { "varbinary", "BLOB" }, { "binary", "BLOB" },
+            { "nchar", "TEXT COLLATE NOCASE" }, { "nvarchar", "TEXT COLLATE NOCASE" }, { "datetime", "TEXT" },
+            { "bit", "INTEGER" }, { "int", "INTEGER" }, { "float", "REAL" }, { "image", "BLOB" },
         };
 
         internal static string Sql(string sql)
@@ -89,11 +83,9 @@ namespace System.Data.SqlServerCe
             return value ?? DBNull.Value;
         }
 
-        internal static bool TryParseDate(string text, out DateTime date)
+        private static bool TryParseDate(string text, out DateTime date)
         {
-            text = text.Trim();
-            return DateTime.TryParseExact(text, DateForms, CultureInfo.InvariantCulture, DateTimeStyles.None, out date)
-                || DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
+            return DateTime.TryParseExact(text.Trim(), DateForms, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
         }
     }
 }

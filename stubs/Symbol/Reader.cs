@@ -27,7 +27,6 @@ namespace Symbol.Barcode
         ReaderData completed;                // the last completed read, until GetNextReaderData takes it
         SynchronizationContext context;
         Timer timer;
-        bool disposed;
 
         public Reader()
         {
@@ -61,10 +60,7 @@ namespace Symbol.Barcode
         public void Dispose()
         {
             lock (sync)
-            {
-                disposed = true;
                 live.Remove(this);
-            }
             Stop();
         }
 
@@ -72,8 +68,6 @@ namespace Symbol.Barcode
         {
             lock (sync)
             {
-                if (disposed)
-                    throw new ObjectDisposedException("Reader");
                 Cancel();
                 arms++;
                 pending = data;
@@ -122,7 +116,7 @@ namespace Symbol.Barcode
             SynchronizationContext ctx;
             lock (sync)
             {
-                if (pending == null || delivering || disposed || NewerArmed() || !NextLine(out line, out next))
+                if (pending == null || delivering || NewerArmed() || !NextLine(out line, out next))
                     return;
                 delivering = true;
                 start = position;
@@ -142,7 +136,7 @@ namespace Symbol.Barcode
                 delivering = false;
                 // read flushed or re-armed, line taken by another reader, or a newer reader armed
                 // meanwhile: the line stays in the file
-                if (disposed || pending == null || arms != arm || position != start || NewerArmed())
+                if (pending == null || arms != arm || position != start || NewerArmed())
                     return;
                 position = next;
                 completed = pending;

@@ -1,9 +1,9 @@
 /*
  * Stand-in for the carrier's two SOAP servers, which cannot be had here:
  *   - the TPD service (tpdService in 002_Tundra/src/Tundra/WebReference): time sync, building
- *     scans, planned and final pickups and deliveries, customers and planned stops by loop;
- *   - the TOD service (TODService in 002_Tundra/src/Tundra/WebTODReference): commissioning,
- *     decommissioning and program updates.
+ *     scans, planned and final pickups and deliveries, and customers by loop;
+ *   - the TOD service (TODService in 002_Tundra/src/Tundra/WebTODReference): commissioning and
+ *     program updates.
  *
  * Usage:  mono TPDServer.exe <port> <dataFolder> <updatesFolder>
  * It listens on http://127.0.0.1:<port>/ and answers any path; the driver program uses
@@ -98,10 +98,6 @@ namespace TPDServer
             int status = 200;
             try
             {
-                if (context.Request.HttpMethod != "POST")
-                {
-                    throw new SoapFault("Only SOAP POST requests are served");
-                }
                 XmlDocument doc = new XmlDocument();
                 doc.Load(context.Request.InputStream);
                 XmlElement body = FirstChild(FirstChild(doc.DocumentElement, "Body", SoapNs), null, null);
@@ -111,7 +107,7 @@ namespace TPDServer
                 }
 
                 string name = body.LocalName;
-                if (name == "CommissionRequest" || name == "DecommissionRequest" || name == "UpdateRequest")
+                if (name == "CommissionRequest" || name == "UpdateRequest")
                 {
                     // TOD, Bare: the body element is the request itself.
                     string op = name.Substring(0, name.Length - "Request".Length);
@@ -122,10 +118,6 @@ namespace TPDServer
                 {
                     // TPD, Wrapped: the body element is the operation, holding the request.
                     XmlElement request = FirstChild(body, name + "Request", null);
-                    if (request == null || name == "Commission" || name == "Decommission" || name == "Update")
-                    {
-                        throw new SoapFault("Unknown operation " + name);
-                    }
                     object response = Dispatch(name, request);
                     reply = Envelope(name + "Response", body.NamespaceURI, response, name + "Response", request.NamespaceURI);
                 }
@@ -151,27 +143,25 @@ namespace TPDServer
                 case "PlannedPickup":
                 {
                     PlannedPickupRequest req = Read<PlannedPickupRequest>(request);
-                    return StopUpload(op, req, req.stop, req.stop == null ? 0 : Count(req.stop.packages), new PlannedPickupResponse());
+                    return StopUpload(op, req, req.stop, Count(req.stop.packages), new PlannedPickupResponse());
                 }
                 case "FinalPickup":
                 {
                     FinalPickupRequest req = Read<FinalPickupRequest>(request);
-                    return StopUpload(op, req, req.stop, req.stop == null ? 0 : Count(req.stop.packages), new FinalPickupResponse());
+                    return StopUpload(op, req, req.stop, Count(req.stop.packages), new FinalPickupResponse());
                 }
                 case "PlannedDelivery":
                 {
                     PlannedDeliveryRequest req = Read<PlannedDeliveryRequest>(request);
-                    return StopUpload(op, req, req.stop, req.stop == null ? 0 : Count(req.stop.packages), new PlannedDeliveryResponse());
+                    return StopUpload(op, req, req.stop, Count(req.stop.packages), new PlannedDeliveryResponse());
                 }
                 case "FinalDelivery":
                 {
                     FinalDeliveryRequest req = Read<FinalDeliveryRequest>(request);
-                    return StopUpload(op, req, req.stop, req.stop == null ? 0 : Count(req.stop.packages), new FinalDeliveryResponse());
+                    return StopUpload(op, req, req.stop, Count(req.stop.packages), new FinalDeliveryResponse());
                 }
                 case "CustomersByLoop": return CustomersByLoop(Read<CustomersByLoopRequest>(request));
-                case "PlannedStopsByLoop": return PlannedStopsByLoop(Read<PlannedStopsByLoopRequest>(request));
                 case "Commission": return Commission(Read<CommissionRequest>(request));
-                case "Decommission": return Decommission(Read<DecommissionRequest>(request));
                 case "Update": return Update(Read<UpdateRequest>(request));
                 default: throw new SoapFault("Operation " + op + " is not served");
             }
@@ -207,13 +197,6 @@ namespace TPDServer
         {
             if (Refused(op, req, resp))
             {
-                return resp;
-            }
-            if (stop == null)
-            {
-                resp.success = false;
-                resp.msgText = "No stop in the request";
-                Log(op, Where(req), "refused: " + resp.msgText);
                 return resp;
             }
             if (!stop.stopIdSpecified || stop.stopId <= 0)
@@ -263,36 +246,6 @@ namespace TPDServer
             resp.success = true;
             resp.customers = customers.ToArray();
             Log("CustomersByLoop", Where(req), "ok " + customers.Count + " customers");
-            return resp;
-        }
-
-        static PlannedStopsByLoopResponse PlannedStopsByLoop(PlannedStopsByLoopRequest req)
-        {
-            PlannedStopsByLoopResponse resp = new PlannedStopsByLoopResponse();
-            if (Refused("PlannedStopsByLoop", req, resp))
-            {
-                return resp;
-            }
-            // The planned stops received for this location and loop (the latest of each stop id)
-            // whose stop id has not come back as a final stop of the same kind.
-            Dictionary<long, XmlPlannedDeliveryStop> deliveries = new Dictionary<long, XmlPlannedDeliveryStop>();
-            Dictionary<long, XmlPlannedPickupStop> pickups = new Dictionary<long, XmlPlannedPickupStop>();
-            List<long> finalDeliveries = new List<long>();
-            List<long> finalPickups = new List<long>();
-            foreach (XmlStop stop in StopsOf(req))
-            {
-                if (stop is XmlPlannedDeliveryStop) deliveries[stop.stopId] = (XmlPlannedDeliveryStop)stop;
-                if (stop is XmlPlannedPickupStop) pickups[stop.stopId] = (XmlPlannedPickupStop)stop;
-                if (stop is XmlFinalDeliveryStop) finalDeliveries.Add(stop.stopId);
-                if (stop is XmlFinalPickupStop) finalPickups.Add(stop.stopId);
-            }
-            foreach (long id in finalDeliveries) deliveries.Remove(id);
-            foreach (long id in finalPickups) pickups.Remove(id);
-
-            resp.success = true;
-            resp.deliveries = new List<XmlPlannedDeliveryStop>(deliveries.Values).ToArray();
-            resp.pickups = new List<XmlPlannedPickupStop>(pickups.Values).ToArray();
-            Log("PlannedStopsByLoop", Where(req), "ok " + resp.deliveries.Length + " deliveries, " + resp.pickups.Length + " pickups");
             return resp;
         }
 
@@ -352,14 +305,6 @@ namespace TPDServer
         {
             CommissionResponse resp = new CommissionResponse();
             string who = "serial " + req.serialNum + " loc " + req.locCode;
-            if (Empty(req.serialNum) || Empty(req.locCode))
-            {
-                resp.success = false;
-                resp.error = new ErrorDetails();
-                resp.error.reason = Empty(req.serialNum) ? "No serial number" : "No location code";
-                Log("Commission", who, "refused: " + resp.error.reason);
-                return resp;
-            }
             // One key per device: commissioning again replaces the earlier key.
             List<string[]> keys = ReadKeys();
             keys.RemoveAll(delegate(string[] k) { return k[1] == req.serialNum.Trim(); });
@@ -375,26 +320,6 @@ namespace TPDServer
             return resp;
         }
 
-        static DecommissionResponse Decommission(DecommissionRequest req)
-        {
-            DecommissionResponse resp = new DecommissionResponse();
-            string[] found = Empty(req.key) ? null : FindKey(req.key);
-            if (found == null)
-            {
-                resp.success = false;
-                resp.error = new ErrorDetails();
-                resp.error.reason = "Unknown key";
-                Log("Decommission", "key " + req.key, "refused: Unknown key");
-                return resp;
-            }
-            List<string[]> keys = ReadKeys();
-            keys.RemoveAll(delegate(string[] k) { return k[0] == found[0]; });
-            WriteKeys(keys);
-            resp.success = true;
-            Log("Decommission", "serial " + found[1] + " loc " + found[2], "ok key " + found[0] + " forgotten");
-            return resp;
-        }
-
         static UpdateResponse Update(UpdateRequest req)
         {
             UpdateResponse resp = new UpdateResponse();
@@ -402,12 +327,10 @@ namespace TPDServer
             if (Empty(req.key) || FindKey(req.key) == null)
             {
                 resp.success = false;
-                resp.error = new ErrorDetails();
-                resp.error.reason = "Unknown key";
                 Log("Update", who, "refused: Unknown key");
                 return resp;
             }
-            string app = Empty(req.appAbbr) ? "TPD" : req.appAbbr.Trim();
+            string app = req.appAbbr;
             string newest = null;
             long newestVersion = req.version;
             foreach (string file in Directory.GetFiles(updatesFolder, app + "_*.cab"))
@@ -427,7 +350,6 @@ namespace TPDServer
                 }
             }
             resp.success = true;
-            resp.version = newestVersion;
             if (newest != null)
             {
                 resp.cab = File.ReadAllBytes(newest);

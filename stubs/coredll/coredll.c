@@ -1,9 +1,9 @@
 /*
  * Stand-in for the handheld's coredll.dll (Windows CE), for running the programs under Mono on
- * Linux. It holds only the functions that the updater and the driver program import:
- *   CreateProcess, WaitForSingleObject, GetExitCodeProcess, CloseHandle, GetLastError: start a
- *     program (backslashes become slashes; a .NET exe runs under mono) and wait for it; a handle
- *     is the process id;
+ * Linux. It holds only the functions that the updater and the driver program call:
+ *   CreateProcess, WaitForSingleObject, GetExitCodeProcess, CloseHandle: start a program
+ *     (backslashes become slashes; a .NET exe runs under mono) and wait for it; a handle is the
+ *     process id;
  *   FindWindow: finds no window (0); ShowWindow: does nothing;
  *   SystemParametersInfo: fails (0), so no OEM or platform text is reported;
  *   GetDeviceUniqueID: 20 bytes made from the application data and this machine's id;
@@ -11,7 +11,6 @@
  *   PlaySound, keybd_event: there is no speaker or keyboard driver to drive; they do nothing.
  * The build compiles it with gcc into libcoredll.so, libCoredll.so and libCoreDll.so.
  */
-#include <errno.h>
 #include <fcntl.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -33,8 +32,6 @@ typedef struct {
     int dwProcessId;
     int dwThreadId;
 } PROCESS_INFORMATION;
-
-static int last_error;
 
 static void to_slashes(char *s)
 {
@@ -92,7 +89,6 @@ int CreateProcess(const char *imageName, const char *cmdLine, void *pa, void *ta
                   int flags, void *env, void *curDir, void *si, PROCESS_INFORMATION *pi)
 {
     if (imageName == NULL) {
-        last_error = 2;
         return 0;
     }
     char *image = strdup(imageName);
@@ -100,7 +96,6 @@ int CreateProcess(const char *imageName, const char *cmdLine, void *pa, void *ta
     to_slashes(image);
     to_slashes(line);
     if (access(image, F_OK) != 0) {
-        last_error = 2;
         free(image);
         free(line);
         return 0;
@@ -123,7 +118,6 @@ int CreateProcess(const char *imageName, const char *cmdLine, void *pa, void *ta
     free(image);
     free(line);
     if (pid < 0) {
-        last_error = errno;
         return 0;
     }
 
@@ -161,7 +155,6 @@ int GetExitCodeProcess(intptr_t handle, int *exitCode)
     siginfo_t info;
     memset(&info, 0, sizeof(info));
     if (waitid(P_PID, (id_t)handle, &info, WEXITED | WNOWAIT | WNOHANG) != 0) {
-        last_error = 6;
         return 0;
     }
     if (info.si_pid == 0) {
@@ -176,11 +169,6 @@ int CloseHandle(intptr_t handle)
 {
     waitpid((pid_t)handle, NULL, WNOHANG);
     return 1;
-}
-
-int GetLastError(void)
-{
-    return last_error;
 }
 
 intptr_t FindWindow(const char *className, const char *windowName)

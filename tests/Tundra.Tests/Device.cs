@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlServerCe;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -20,8 +21,10 @@ namespace Tundra.Tests
         {
             File.WriteAllText(ScannerFile, "");
             Environment.SetEnvironmentVariable("TPD_SCANNER_FILE", ScannerFile);
-            // the handheld's screen shows each form full-screen, as the start command's does
-            System.Diagnostics.Process.Start("matchbox-window-manager", "-use_titlebar no");
+            // the handheld's screen shows each form full-screen, as the start command's does; the
+            // window manager ends with the tests
+            System.Diagnostics.Process wm = System.Diagnostics.Process.Start("matchbox-window-manager", "-use_titlebar no");
+            AppDomain.CurrentDomain.DomainUnload += delegate { if (!wm.HasExited) wm.Kill(); };
             System.Threading.Thread.Sleep(500);
         }
 
@@ -93,28 +96,41 @@ namespace Tundra.Tests
             File.AppendAllText(ScannerFile, barcode + "\n");
         }
 
-        public static int Scalar(string sql)
+        // A statement with its values as name/value pairs ("@stopkey", 12, ...), on the program's
+        // own connection.
+        static SqlCeCommand Command(string sql, object[] nameValues)
         {
-            SqlStmt stmt = new SqlStmt();
-            int value = stmt.ExecuteScalar(sql);
-            stmt.Close();
-            return value;
+            SqlCeCommand cmd = new SqlCeCommand(sql, DbFunc.CreateConnection());
+            for (int i = 0; i < nameValues.Length; i += 2)
+            {
+                cmd.Parameters.Add(new SqlCeParameter((string)nameValues[i], nameValues[i + 1]));
+            }
+            return cmd;
         }
 
-        public static void Sql(string sql)
+        public static int Scalar(string sql, params object[] nameValues)
         {
-            SqlStmt stmt = new SqlStmt();
-            stmt.ExecuteNonQuery(sql);
-            stmt.Close();
+            using (SqlCeCommand cmd = Command(sql, nameValues))
+            {
+                return Convert.ToInt32(cmd.ExecuteScalar());
+            }
         }
 
-        public static string Text(string sql)
+        public static void Sql(string sql, params object[] nameValues)
         {
-            SqlStmt stmt = new SqlStmt();
-            stmt.Execute(sql);
-            string value = stmt.Read() ? stmt.reader.GetString(0).TrimEnd() : null;
-            stmt.Close();
-            return value;
+            using (SqlCeCommand cmd = Command(sql, nameValues))
+            {
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        public static string Text(string sql, params object[] nameValues)
+        {
+            using (SqlCeCommand cmd = Command(sql, nameValues))
+            {
+                object value = cmd.ExecuteScalar();
+                return value == null || value is DBNull ? null : ((string)value).TrimEnd();
+            }
         }
     }
 

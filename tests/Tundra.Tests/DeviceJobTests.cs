@@ -18,13 +18,8 @@ namespace Tundra.Tests
             DateTime today = DateTime.Today;
             foreach (string trackno in new string[] { "1Z999AA10123456784", "1Z12345E6605272234" })
             {
-                SqlHelper scan = new SqlHelper();
-                scan.Add("contractid", "TOR01");
-                scan.Add("loopid", "A01");
-                scan.Add("status", "ARR");
-                scan.Add("scantime", DateTime.Now);
-                scan.Add("trackno", trackno);
-                Device.Sql(scan.BuildInsert("INSERT INTO scan"));
+                Device.Sql("INSERT INTO scan (contractid, loopid, status, scantime, trackno) VALUES ('TOR01', 'A01', 'ARR', @scantime, @trackno)",
+                    "@scantime", DateTime.Now, "@trackno", trackno);
             }
             bool insert = false;
             int seq = -1;
@@ -33,7 +28,7 @@ namespace Tundra.Tests
             seq = -1;
             int delivery = Global.UpdateStopRecord(today, ref insert, ref seq, "ZED SHOP", "5 KING ST", "TORONTO", "ON", "", "D");
             Global.AddNewPackage(delivery, false, "1Z1234560412345679", "123456", 45.5, 0, 0);
-            Device.Sql("UPDATE packages SET status = 'DEL', amtcol = 45.5 WHERE stopkey = " + delivery);
+            Device.Sql("UPDATE packages SET status = 'DEL', amtcol = 45.5 WHERE stopkey = @stopkey", "@stopkey", delivery);
             Device.Sql("UPDATE stop SET status = 'C', completed = stopcreated, sigconfirm = 'JOE SMITH'");
         }
 
@@ -106,7 +101,7 @@ namespace Tundra.Tests
         {
             Device.Start();
             DaysWork();
-            Device.Sql("INSERT INTO manifests (manidate, pickups, delivery) VALUES ({ts '" + DateTime.Today.ToString("yyyy-MM-dd") + " 00:00:00'}, 1, 1)");
+            Device.Sql("INSERT INTO manifests (manidate, pickups, delivery) VALUES (@manidate, 1, 1)", "@manidate", DateTime.Today);
             string output = Path.Combine(Path.GetTempPath(), "tundra-tests-printer.txt");
             File.Delete(output);
             string port = Path.Combine(Environment.CurrentDirectory, "COM4");

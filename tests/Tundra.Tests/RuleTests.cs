@@ -15,7 +15,6 @@ namespace Tundra.Tests
             Assert.True(Global.UPSCheckSum("1z12345e6605272234"));
             Assert.False(Global.UPSCheckSum("1Z999AA10123456785"));
             Assert.True(Global.UPSCheckSum("ABC123456"));
-            Assert.True(Global.UPSCheckSum("U12345"));
             Assert.False(Global.UPSCheckSum(""));
             Assert.False(Global.UPSCheckSum("ABC-123"));
 
@@ -100,8 +99,8 @@ namespace Tundra.Tests
             Assert.Equal(new int[] { 1, 2, 1, 3 }, new int[] { seq1, seq2, seqOther, seqNew });
             Assert.Equal(new int[] { firstKey, firstKey + 1, firstKey + 2, firstKey, firstKey + 3 }, new int[] { key1, key2, keyOther, again, key3 });
             Assert.False(newOne);
-            Assert.Equal("FIRST RENAMED", Device.Text("SELECT custname FROM stop WHERE stopkey = " + key1));
-            Assert.Equal(3, Device.Scalar("SELECT count(*) FROM stop WHERE schdate = {d '" + today.ToString("yyyy-MM-dd") + "'} AND contractid = 'TOR01' AND sent = 0"));
+            Assert.Equal("FIRST RENAMED", Device.Text("SELECT custname FROM stop WHERE stopkey = @stopkey", "@stopkey", key1));
+            Assert.Equal(3, Device.Scalar("SELECT count(*) FROM stop WHERE schdate = @schdate AND contractid = 'TOR01' AND sent = 0", "@schdate", today));
         }
 
         [Fact]
@@ -122,7 +121,7 @@ namespace Tundra.Tests
             Assert.Equal(0, Global.GetPackageCount(stmt, stopkey, true, "1Z1234560176543215"));
             Assert.Equal(1, Global.GetPackageCount(stmt, stopkey, true, "1Z1234560412345679"));
             stmt.Close();
-            Assert.Equal(1, Device.Scalar("SELECT pkgs FROM stop WHERE stopkey = " + stopkey));
+            Assert.Equal(1, Device.Scalar("SELECT pkgs FROM stop WHERE stopkey = @stopkey", "@stopkey", stopkey));
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Tundra.Tests
                 Ui.On<frmBulkScan>(f => Lines(f) == 2, f => Ui.Click(f, "btnDone")));
 
             Assert.Equal(2, Device.Scalar("SELECT count(*) FROM scan WHERE status = 'LOA' AND loopid = 'B07' AND futuredate IS NOT NULL"));
-            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM scan WHERE trackno = '" + Good2 + "'"));
+            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM scan WHERE trackno = @trackno", "@trackno", Good2));
         }
 
         [Fact]
@@ -133,7 +133,7 @@ namespace Tundra.Tests
         {
             Device.Start();
             DateTime old = DateTime.Today.AddDays(-10);
-            Device.Sql("INSERT INTO manifests (manidate, pickups, delivery) VALUES ({ts '" + old.ToString("yyyy-MM-dd") + " 00:00:00'}, 0, 1)");
+            Device.Sql("INSERT INTO manifests (manidate, pickups, delivery) VALUES (@manidate, 0, 1)", "@manidate", old);
             bool insert = false;
             int seq = -1;
             int stopkey = Global.UpdateStopRecord(old, ref insert, ref seq, "OLD STOP", "1 MAIN ST", "TORONTO", "ON", "", "D");

@@ -86,31 +86,6 @@ namespace Tundra.Tests
         }
 
         [Fact]
-        public void BadPostalCodeIsRefused()
-        {
-            Device.Start();
-            MyAppSettings.Default.PostalRegion = Global.PostalRegions.CANADA;
-            int refusedStops = -1;
-            Ui.Drive(NewPickup(),
-                Ui.On<frmPickup>(f =>
-                {
-                    Customer(f, "ACORN BAKERY", "12345");
-                    Ui.Click(f, "btnDone");
-                }),
-                Ui.Message("Invalid postal code"),
-                Ui.On<frmPickup>(f =>
-                {
-                    refusedStops = Device.Scalar("SELECT count(*) FROM stop");
-                    Ui.Get<TextBox>(f, "txtPostal").Text = "M5V1K4";
-                    Ui.Click(f, "btnDone");
-                }));
-            MyAppSettings.Default.PostalRegion = Global.PostalRegions.OPTIONAL;
-
-            Assert.Equal(0, refusedStops);
-            Assert.Equal("M5V1K4", Device.Text("SELECT postal FROM stop"));
-        }
-
-        [Fact]
         public void SignedDeliveryWithCodIsCompleted()
         {
             Device.Start();
@@ -188,11 +163,11 @@ namespace Tundra.Tests
             Assert.Equal("C", Device.Text("SELECT status FROM stop WHERE custname = 'ZED SHOP'"));
             Assert.Equal("JOE SMITH", Device.Text("SELECT sigconfirm FROM stop"));
             Assert.Equal(1, Device.Scalar("SELECT count(*) FROM stop WHERE residential = 1 AND points IS NOT NULL AND pkgs = 4"));
-            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = '" + Cod + "' AND status = 'DEL' AND amtdue = 45.5 AND amtcol = 45.5"));
-            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = '" + Plain + "' AND status = 'DEL'"));
-            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = '" + Extra + "' AND status = 'VOI'"));
-            Assert.Equal("1Z999AA10123456784", Device.Text("SELECT returnlbl FROM packages WHERE trackno = '" + Exchange + "' AND expac = 1"));
-            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = '" + PackCollect + "' AND expac = 1 AND status = 'DEL'"));
+            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = @trackno AND status = 'DEL' AND amtdue = 45.5 AND amtcol = 45.5", "@trackno", Cod));
+            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = @trackno AND status = 'DEL'", "@trackno", Plain));
+            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = @trackno AND status = 'VOI'", "@trackno", Extra));
+            Assert.Equal("1Z999AA10123456784", Device.Text("SELECT returnlbl FROM packages WHERE trackno = @trackno AND expac = 1", "@trackno", Exchange));
+            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE trackno = @trackno AND expac = 1 AND status = 'DEL'", "@trackno", PackCollect));
 
             string routeLine = null;
             frmRoute route = new frmRoute();

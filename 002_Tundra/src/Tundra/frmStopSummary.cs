@@ -52,18 +52,22 @@ namespace Tundra
 		private void frmStopSummary_Load(object sender, System.EventArgs e)
 		{
 			byte[] points = null;
-			SqlStmt sql = new SqlStmt();
-			sql.Execute("SELECT * FROM stop WHERE stopkey = " + stopkey.ToString());
-			if (sql.Read()) {
-				lblCust.Text = sql.fetch("custname");
-				txtSigner.Text = sql.fetch("sigconfirm");
-				txtInfo.Text = sql.fetch("infonotice");
-				chkResi.Checked = sql.fetchBool("residential");
-				byte[] buf = new byte[1024];
-				if (sql.fetchBinary("points", buf, 0, buf.Length) > 0)
-					points = buf;
+			SqlCeConnection conn = DbFunc.CreateConnection();
+			using (SqlCeCommand cmd = conn.CreateCommand()) {
+				cmd.CommandText = "SELECT custname, sigconfirm, infonotice, residential, points FROM stop WHERE stopkey = @stopkey";
+				cmd.Parameters.Add(new SqlCeParameter("@stopkey", stopkey));
+				using (SqlCeDataReader rdr = cmd.ExecuteReader()) {
+					if (rdr.Read()) {
+						lblCust.Text = Fetch(rdr, 0);
+						txtSigner.Text = Fetch(rdr, 1);
+						txtInfo.Text = Fetch(rdr, 2);
+						chkResi.Checked = !rdr.IsDBNull(3) && rdr.GetBoolean(3);
+						byte[] buf = new byte[1024];
+						if (!rdr.IsDBNull(4) && rdr.GetBytes(4, 0, buf, 0, buf.Length) > 0)
+							points = buf;
+					}
+				}
 			}
-			sql.Close();
 			RefreshPkgs();
 
 			// a signature taken before is shown again and kept with any strokes added to it
@@ -89,6 +93,12 @@ namespace Tundra
 
 		// Keeps the signature and signer in the stop; the packages still out for delivery are
 		// delivered, and frmStopUpdate takes the exceptions (it resets them when cancelled).
+		// a text column as SqlStmt.fetch gives it
+		private static string Fetch(SqlCeDataReader rdr, int ordinal)
+		{
+			return rdr.IsDBNull(ordinal) ? "" : rdr.GetString(ordinal).TrimEnd();
+		}
+
 		private void SaveSignature()
 		{
 			SqlCeConnection conn = DbFunc.CreateConnection();

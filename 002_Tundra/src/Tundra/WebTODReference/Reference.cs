@@ -95,10 +95,6 @@ namespace Tundra.WebTODReference {
         
         public bool success;
         
-        public ErrorDetails error;
-        
-        public long version;
-        
         [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
         public byte[] cab;
     }
