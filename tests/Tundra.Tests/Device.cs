@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlServerCe;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -96,41 +95,21 @@ namespace Tundra.Tests
             File.AppendAllText(ScannerFile, barcode + "\n");
         }
 
-        // A statement with its values as name/value pairs ("@stopkey", 12, ...), on the program's
-        // own connection.
-        static SqlCeCommand Command(string sql, object[] nameValues)
-        {
-            SqlCeCommand cmd = new SqlCeCommand(sql, DbFunc.CreateConnection());
-            for (int i = 0; i < nameValues.Length; i += 2)
-            {
-                cmd.Parameters.Add(new SqlCeParameter((string)nameValues[i], nameValues[i + 1]));
-            }
-            return cmd;
-        }
-
+        // The statements take their values as name/value pairs ("@stopkey", 12, ...), as Global's do.
         public static int Scalar(string sql, params object[] nameValues)
         {
-            using (SqlCeCommand cmd = Command(sql, nameValues))
-            {
-                return Convert.ToInt32(cmd.ExecuteScalar());
-            }
+            return Convert.ToInt32(Global.ExecuteScalar(sql, nameValues));
         }
 
         public static void Sql(string sql, params object[] nameValues)
         {
-            using (SqlCeCommand cmd = Command(sql, nameValues))
-            {
-                cmd.ExecuteNonQuery();
-            }
+            Global.ExecuteNonQuery(sql, nameValues);
         }
 
         public static string Text(string sql, params object[] nameValues)
         {
-            using (SqlCeCommand cmd = Command(sql, nameValues))
-            {
-                object value = cmd.ExecuteScalar();
-                return value == null || value is DBNull ? null : ((string)value).TrimEnd();
-            }
+            object value = Global.ExecuteScalar(sql, nameValues);
+            return value == null || value is DBNull ? null : ((string)value).TrimEnd();
         }
     }
 

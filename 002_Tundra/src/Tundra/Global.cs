@@ -219,7 +219,7 @@ namespace Tundra
 
         #region Data
 
-        private static SqlCeCommand NewCommand(string sql, params object[] nameValues)
+        internal static SqlCeCommand NewCommand(string sql, params object[] nameValues)
         {
             SqlCeCommand cmd = new SqlCeCommand(sql, DbFunc.CreateConnection());
             for (int i = 0; i < nameValues.Length; i += 2)
@@ -229,7 +229,7 @@ namespace Tundra
             return cmd;
         }
 
-        private static int ExecuteNonQuery(string sql, params object[] nameValues)
+        internal static int ExecuteNonQuery(string sql, params object[] nameValues)
         {
             using (SqlCeCommand cmd = NewCommand(sql, nameValues))
             {
@@ -237,7 +237,7 @@ namespace Tundra
             }
         }
 
-        private static object ExecuteScalar(string sql, params object[] nameValues)
+        internal static object ExecuteScalar(string sql, params object[] nameValues)
         {
             using (SqlCeCommand cmd = NewCommand(sql, nameValues))
             {

@@ -52,10 +52,7 @@ namespace Tundra
 		private void frmStopSummary_Load(object sender, System.EventArgs e)
 		{
 			byte[] points = null;
-			SqlCeConnection conn = DbFunc.CreateConnection();
-			using (SqlCeCommand cmd = conn.CreateCommand()) {
-				cmd.CommandText = "SELECT custname, sigconfirm, infonotice, residential, points FROM stop WHERE stopkey = @stopkey";
-				cmd.Parameters.Add(new SqlCeParameter("@stopkey", stopkey));
+			using (SqlCeCommand cmd = Global.NewCommand("SELECT custname, sigconfirm, infonotice, residential, points FROM stop WHERE stopkey = @stopkey", "@stopkey", stopkey)) {
 				using (SqlCeDataReader rdr = cmd.ExecuteReader()) {
 					if (rdr.Read()) {
 						lblCust.Text = Fetch(rdr, 0);
@@ -101,23 +98,13 @@ namespace Tundra
 
 		private void SaveSignature()
 		{
-			SqlCeConnection conn = DbFunc.CreateConnection();
-			using (SqlCeCommand cmd = conn.CreateCommand()) {
-				cmd.CommandText = "UPDATE stop SET points = @points, sigconfirm = @sigconfirm WHERE stopkey = @stopkey";
-				object points = DBNull.Value;
-				if (sigPad.Lines.Count > 0)
-					points = sigPad.SignatureBits;
-				cmd.Parameters.Add(new SqlCeParameter("@points", points));
-				cmd.Parameters.Add(new SqlCeParameter("@sigconfirm", txtSigner.Text.Trim()));
-				cmd.Parameters.Add(new SqlCeParameter("@stopkey", stopkey));
-				cmd.ExecuteNonQuery();
-
-				cmd.Parameters.Clear();
-				cmd.CommandText = "UPDATE packages SET status = 'DEL', pkgupdatetime = @now WHERE stopkey = @stopkey AND status = 'DES'";
-				cmd.Parameters.Add(new SqlCeParameter("@now", DateTime.Now));
-				cmd.Parameters.Add(new SqlCeParameter("@stopkey", stopkey));
-				cmd.ExecuteNonQuery();
-			}
+			object points = DBNull.Value;
+			if (sigPad.Lines.Count > 0)
+				points = sigPad.SignatureBits;
+			Global.ExecuteNonQuery("UPDATE stop SET points = @points, sigconfirm = @sigconfirm WHERE stopkey = @stopkey",
+				"@points", points, "@sigconfirm", txtSigner.Text.Trim(), "@stopkey", stopkey);
+			Global.ExecuteNonQuery("UPDATE packages SET status = 'DEL', pkgupdatetime = @now WHERE stopkey = @stopkey AND status = 'DES'",
+				"@now", DateTime.Now, "@stopkey", stopkey);
 		}
 
 		private void btnPackage_Click(object sender, System.EventArgs e)
