@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using System.IO;
 using Mono.Data.Sqlite;
 
 namespace System.Data.SqlServerCe
@@ -25,20 +24,11 @@ namespace System.Data.SqlServerCe
             path = SqlCeConnection.DataSource(connectString);
         }
 
-        // Creates an empty database file; like SQL Server Compact, refuses one that exists.
+        // Creates an empty database file.
         public void CreateDatabase()
         {
-            if (File.Exists(path))
-                throw new SqlCeException("The database file already exists: " + path);
-            try
-            {
-                using (SqliteConnection sqlite = new SqliteConnection("Data Source=" + path))
-                    sqlite.Open();
-            }
-            catch (SqliteException e)
-            {
-                throw new SqlCeException("Cannot create the database file " + path + ": " + e.Message, e);
-            }
+            using (SqliteConnection sqlite = new SqliteConnection("Data Source=" + path))
+                sqlite.Open();
         }
 
         public void Dispose() { }
@@ -57,21 +47,10 @@ namespace System.Data.SqlServerCe
 
         public void Open()
         {
-            if (!File.Exists(path))
-                throw new SqlCeException("The database file cannot be found: " + path);
             // Synchronous=Off: SQLite leaves flushing to the system, so the program's one-row-at-a-time
             // inserts are not each waiting for the disk (a crash of the program loses nothing).
-            SqliteConnection sqlite = new SqliteConnection("Data Source=" + path + "; Synchronous=Off");
-            try
-            {
-                sqlite.Open();
-            }
-            catch (SqliteException e)
-            {
-                sqlite.Dispose();
-                throw new SqlCeException("Cannot open the database file " + path + ": " + e.Message, e);
-            }
-            Sqlite = sqlite;
+            Sqlite = new SqliteConnection("Data Source=" + path + "; Synchronous=Off");
+            Sqlite.Open();
         }
 
         public void Close()
