@@ -36,6 +36,14 @@ namespace NorleRio
             ReadConfig(path, appPath);
         }
 
+        // The program's file as the device names it: Mono takes a program started by its device
+        // path (\application\tpd\TPD.exe) as relative to the current folder.
+        public static string ExePath()
+        {
+            string exe = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
+            return exe.IndexOf('\\') >= 0 ? exe.Substring(exe.IndexOf('\\')) : new Uri(exe).LocalPath;
+        }
+
         private void ReadConfig(string filePath)
         {
             ReadConfig(filePath, null);
@@ -47,9 +55,7 @@ namespace NorleRio
             string coreFilePath;
             _list = new Hashtable();
 
-            coreFilePath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-            // Mono takes a program started by its device path (\application\tpd\TPD.exe) as relative to the current folder
-            coreFilePath = (coreFilePath.IndexOf('\\') >= 0 ? coreFilePath.Substring(coreFilePath.IndexOf('\\')) : new Uri(coreFilePath).LocalPath) + ".config";
+            coreFilePath = ExePath() + ".config";
 
             if (filePath == null)
             {

@@ -161,10 +161,7 @@ namespace Tundra
 
         public static string ApplicationPath()
         {
-            string exe = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-            // Mono takes a program started by its device path (\application\tpd\TPD.exe) as relative to the current folder
-            exe = exe.IndexOf('\\') >= 0 ? exe.Substring(exe.IndexOf('\\')) : new Uri(exe).LocalPath;
-            return Path.GetDirectoryName(exe.Replace('\\', '/')).Replace('/', '\\');
+            return Path.GetDirectoryName(BaseAppSettings.ExePath().Replace('\\', '/')).Replace('/', '\\');
         }
 
         // the device's serial number

@@ -88,14 +88,14 @@ namespace Tundra
 			sql.Close();
 		}
 
-		// Keeps the signature and signer in the stop; the packages still out for delivery are
-		// delivered, and frmStopUpdate takes the exceptions (it resets them when cancelled).
 		// a text column as SqlStmt.fetch gives it
 		private static string Fetch(SqlCeDataReader rdr, int ordinal)
 		{
 			return rdr.IsDBNull(ordinal) ? "" : rdr.GetString(ordinal).TrimEnd();
 		}
 
+		// Keeps the signature and signer in the stop; the packages still out for delivery are
+		// delivered, and frmStopUpdate takes the exceptions (it resets them when cancelled).
 		private void SaveSignature()
 		{
 			object points = DBNull.Value;
