@@ -95,7 +95,8 @@ namespace TundraUpdate
  
           Application.DoEvents();
  
-          string[] cabFiles = Directory.GetFiles(String.Format("{0}\\rcv", Process.ApplicationPath()), "*.cab");
+          string rcvFolder = String.Format("{0}\\rcv", Process.ApplicationPath());
+          string[] cabFiles = Directory.Exists(rcvFolder) ? Directory.GetFiles(rcvFolder, "*.cab") : new string[0];
  
            foreach (string cab in cabFiles)
           {

@@ -45,6 +45,11 @@ namespace System.Data.SqlServerCe
 
         internal SqliteConnection Sqlite { get; private set; }
 
+        public ConnectionState State
+        {
+            get { return Sqlite == null ? ConnectionState.Closed : ConnectionState.Open; }
+        }
+
         public void Open()
         {
             // Synchronous=Off: SQLite leaves flushing to the system, so the program's one-row-at-a-time

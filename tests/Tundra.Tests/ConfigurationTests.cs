@@ -56,6 +56,23 @@ namespace Tundra.Tests
         }
 
         [Fact]
+        public void SettingsWithMarkupCharactersReadBackAndACopySaves()
+        {
+            Device.Settings(false);
+            string url = MyAppSettings.Default.URL;
+            MyAppSettings.Default.URL = "http://127.0.0.1/tpd/?a=1&b=<2>";
+            MyAppSettings.Default.Save();
+
+            MyAppSettings copy = new MyAppSettings();
+            string read = copy.URL;
+            copy.Save();
+            MyAppSettings.Default.URL = url;
+            MyAppSettings.Default.Save();
+
+            Assert.Equal("http://127.0.0.1/tpd/?a=1&b=<2>", read);
+        }
+
+        [Fact]
         public void UnlockTakesTheSupervisorPasswordOnly()
         {
             Device.Settings(true);

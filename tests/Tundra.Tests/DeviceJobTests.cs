@@ -193,6 +193,21 @@ namespace Tundra.Tests
         }
 
         [Fact]
+        public void NumericKeypadShowsNoLetterRows()
+        {
+            int rows = 0;
+            frmKeyPad keypad = new frmKeyPad();
+            keypad.entryType = Keypop.EntryType.NUMERIC;
+            Ui.Drive(keypad, Ui.On<frmKeyPad>(f =>
+            {
+                rows = Ui.Get<SIPControl>(f, "sipImage").Rows.Count;
+                Ui.Click(f, "btnCancel");
+            }));
+
+            Assert.Equal(3, rows);
+        }
+
+        [Fact]
         public void ExitEndsTheProgram()
         {
             Device.Start();

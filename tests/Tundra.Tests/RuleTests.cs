@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -122,6 +124,39 @@ namespace Tundra.Tests
             Assert.Equal(1, Global.GetPackageCount(stmt, stopkey, true, "1Z1234560412345679"));
             stmt.Close();
             Assert.Equal(1, Device.Scalar("SELECT pkgs FROM stop WHERE stopkey = @stopkey", "@stopkey", stopkey));
+        }
+
+        [Fact]
+        public void AFailedQueryLeavesTheDatabaseOpen()
+        {
+            Device.Start();
+            Ui.Drive(new Form(),
+                Ui.On<Form>(f => new NorleRio.SqlStmt().Execute("SELECT * FROM nosuchtable")),
+                Ui.Message("nosuchtable"),
+                Ui.On<Form>(f => f.Close()));
+
+            Assert.Equal(3, Device.Scalar("SELECT count(*) FROM customer"));
+        }
+
+        [Fact]
+        public void AmountsAreWrittenWithADecimalPointInAFrenchCulture()
+        {
+            Device.Start();
+            CultureInfo device = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-CA");
+            try
+            {
+                NorleRio.SqlHelper sh = new NorleRio.SqlHelper();
+                sh.Add("trackno", "1Z1234560412345679");
+                sh.Add("amtdue", 45.5);
+                Device.Sql(sh.BuildInsert("INSERT INTO packages"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = device;
+            }
+
+            Assert.Equal(1, Device.Scalar("SELECT count(*) FROM packages WHERE amtdue = 45.5"));
         }
     }
 }

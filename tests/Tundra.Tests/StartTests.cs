@@ -30,6 +30,22 @@ namespace Tundra.Tests
         }
 
         [Fact]
+        public void ImportedCustomersAreCutToTheirColumns()
+        {
+            Device.Settings(true);
+            Device.NewDatabase();
+            File.WriteAllText(Device.AppFolder + "/inbox/long.txt",
+                "C,1,LONG ROAD DEPOT,1234 THE LONGEST ROAD IN ALL OF TORONTO,NORTH YORK TORONTO ONTARIO CANADA,ONT,M5V 1K4 X,\n");
+            Ui.Drive(new frmSplash(), Device.SplashOk());
+            File.Delete(Device.AppFolder + "/inbox/long.txt");
+
+            Assert.Equal("1234 THE LONGEST ROAD IN ALL O", Device.Text("SELECT address FROM customer WHERE name = 'LONG ROAD DEPOT'"));
+            Assert.Equal("NORTH YORK TORONTO ONTARIO CAN", Device.Text("SELECT city FROM customer WHERE name = 'LONG ROAD DEPOT'"));
+            Assert.Equal("ON", Device.Text("SELECT prov FROM customer WHERE name = 'LONG ROAD DEPOT'"));
+            Assert.Equal("M5V 1K", Device.Text("SELECT postal FROM customer WHERE name = 'LONG ROAD DEPOT'"));
+        }
+
+        [Fact]
         public void WorkButtonsWaitForTheCommission()
         {
             Device.Settings(false);

@@ -86,6 +86,17 @@ namespace Tundra.Tests
         }
 
         [Fact]
+        public void ASavedSignatureDrawsOnAPadNotYetShown()
+        {
+            System.Collections.ArrayList lines = new System.Collections.ArrayList();
+            lines.Add(new Point[] { new Point(20, 80), new Point(60, 30) });
+            using (SignatureControl pad = new SignatureControl())
+            {
+                pad.DrawSignature(SignatureData.GetBytes(200, 100, lines));
+            }
+        }
+
+        [Fact]
         public void SignedDeliveryWithCodIsCompleted()
         {
             Device.Start();

@@ -78,6 +78,26 @@ namespace Tundra.Tests
         }
 
         [Fact]
+        public void StartsTheProgramWhenNoUpdateWasEverReceived()
+        {
+            Install();
+            Directory.Delete(Rcv);
+            string started = Path.Combine(Path.GetTempPath(), "u1-started");
+            File.Delete(started);
+            File.WriteAllText(AppFolder + "/TPD.exe", "#!/bin/sh\ntouch " + started + "\n");
+            Run("chmod", "+x " + AppFolder + "/TPD.exe", AppFolder);
+
+            Run("mono", AppFolder + "/TundraUpdate.exe", AppFolder);
+            File.Delete(AppFolder + "/TPD.exe");
+            for (int i = 0; i < 50 && !File.Exists(started); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+
+            Assert.True(File.Exists(started));
+        }
+
+        [Fact]
         public void KeepsADamagedCabAsBad()
         {
             Install();

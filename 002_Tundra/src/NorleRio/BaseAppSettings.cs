@@ -236,7 +236,7 @@ namespace NorleRio
         /// <returns></returns>
         public int GetKeyDefault(string key, int defValue)
         {
-            int value = 0;
+            int value = defValue;
             try { value = Convert.ToInt32(this.GetKeyDefault(key, defValue.ToString())); }
             catch { }
             return value;
@@ -250,7 +250,7 @@ namespace NorleRio
         /// <returns></returns>
         public double GetKeyDefault(string key, double defValue)
         {
-            double value = 0.0;
+            double value = defValue;
             try { value = Convert.ToDouble(this.GetKeyDefault(key, defValue.ToString())); }
             catch { }
             return value;
@@ -271,7 +271,8 @@ namespace NorleRio
                 while (enumr.MoveNext())
                 {
                     write.WriteLine("\t\t<add key=\"{0}\" value=\"{1}\" />",
-                        enumr.Key.ToString(), enumr.Value);
+                        System.Security.SecurityElement.Escape(enumr.Key.ToString()),
+                        System.Security.SecurityElement.Escape(Convert.ToString(enumr.Value)));
                 }
 
                 write.WriteLine("\t</appSettings>");
@@ -287,11 +288,14 @@ namespace NorleRio
         {
             this.WriteConfig(_filePath);
 
-            // copy to Directory
-            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(_CEAppFilePath));
+            // copy to Directory, when a device target was given
+            if (_CEAppFilePath.Length > 0)
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(_CEAppFilePath));
 
-            // write file to target on device
-            this.WriteConfig(_CEAppFilePath);
+                // write file to target on device
+                this.WriteConfig(_CEAppFilePath);
+            }
         }
 
         /// <summary>

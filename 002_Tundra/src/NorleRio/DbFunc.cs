@@ -36,7 +36,7 @@ namespace NorleRio
 
         public static Platform GetPlatform()
         {
-            string platString = " ";
+            string platString = "".PadRight(128);
             string platType = "";
             OperatingSystem OS = Environment.OSVersion;
             
@@ -130,11 +130,11 @@ namespace NorleRio
             }
         }
         
-        // Create connection if required
+        // Create connection if required, or again once a failed statement has closed it
         // return reference to the shared connection in any case
         public static SqlCeConnection CreateConnection()
         {
-            if (connDb == null)
+            if (connDb == null || connDb.State == System.Data.ConnectionState.Closed)
             {
                 connDb = new SqlCeConnection(connStr);
                 connDb.Open();

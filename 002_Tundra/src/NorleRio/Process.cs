@@ -344,8 +344,10 @@ namespace NorleRio
                     // by "Exception: ".
                     throw new Exception("Exception: " + ex.Message);
                 }
-
-                CloseToolhelp32Snapshot(hSnap);
+                finally
+                {
+                    CloseToolhelp32Snapshot(hSnap);
+                }
 
                 // The order matches the snapshot order. If the snapshot cannot be created, an
                 // exception is thrown instead of an empty array being returned.
@@ -402,7 +404,7 @@ namespace NorleRio
             // Uses the snapshot's process id to open the process with terminate access only.
             IntPtr hProc = OpenProcess(PROCESS_TERMINATE, false, (int)this.handle);
 			
-			if (hProc != (IntPtr)(-1))
+			if (hProc != IntPtr.Zero)
 			{
 				TerminateProcess(hProc, 0);
 				CloseHandle(hProc);

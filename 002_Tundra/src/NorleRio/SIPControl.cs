@@ -196,6 +196,8 @@ namespace NorleRio
 			if (this.Width > 0 && this.Height > 0)
 			{
 				//Refresh Double Buffer
+				if (gxOff != null) gxOff.Dispose();
+				if (bmpOff != null) bmpOff.Dispose();
 				bmpOff = new Bitmap(this.Width, this.Height);
 				gxOff = Graphics.FromImage(bmpOff);
 			}
@@ -326,6 +328,7 @@ namespace NorleRio
 
 		public void Add(string text) 
 		{
+			if (data == null) data = new string[0];
 			string[] tmp = new string[data.Length + 1];
 			Array.Copy(data, 0,tmp,0, data.Length);
 			tmp[data.Length] = text;
@@ -379,9 +382,8 @@ namespace NorleRio
 			get { return this.space; }
 			set 
 			{
-				// The comparison is against the stored scaled value, while value is unscaled. The
-				// new spacing is scaled before it is stored.
-				if (this.space != value)
+				// The new spacing is scaled before it is compared with the stored scaled value.
+				if (this.space != SIPControl.XFactor(value))
 				{
 					this.space = SIPControl.XFactor(value);
 					this.buttons.Clear();

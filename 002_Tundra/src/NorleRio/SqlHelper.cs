@@ -169,7 +169,7 @@ namespace NorleRio
             // Add stores names in lowercase and the argument is lowercased here, so OrderId and
             // orderid find the same column; a miss returns -1.
             for (int Index = 0; Index < ColumnList.Length; Index++)
-                if (ColumnList[Index] == colName.ToLower())
+                if (ColumnList[Index] == colName.ToLower(MyCultureInfo))
                 {
                     return Index;
                 }
@@ -232,7 +232,7 @@ namespace NorleRio
 
                 // The three appends must run together so that one index addresses the name, value
                 // and quote flag of the same column.
-                Result = AddToArray(ref ColumnList, colName.ToLower());
+                Result = AddToArray(ref ColumnList, colName.ToLower(MyCultureInfo));
                 AddToArray(ref ValueList, v);
                 AddToArray(ref QuotedList, quotes);
             }
@@ -296,9 +296,8 @@ namespace NorleRio
 		/// <returns>Int</returns>
         public int Add(String colName, double f)
         {
-            // ToString without a format provider follows the current culture, so the decimal
-            // separator written into the SQL depends on the device settings.
-            return Add(colName, f.ToString(), false);
+            // The en-US culture writes a dot as the decimal separator, as SQL reads it.
+            return Add(colName, f.ToString(MyCultureInfo), false);
         }
 
 		/// <summary>

@@ -97,6 +97,7 @@ namespace Tundra
 					callback(keypad.txtEntry.Text);
 				}
 			}
+			keypad.Dispose();
 			ctrl.Focus();
 		}
 	}

@@ -54,6 +54,8 @@ namespace Tundra
         {
             NorleRio.SignatureData data = new NorleRio.SignatureData(bits);
             ArrayList list = data.Lines;
+            if (null == _bmp)
+                InitMemoryBitmap();
             foreach (Point[] points in list)
             {
                 _graphics.DrawLines(_pen, points);
@@ -188,9 +190,12 @@ namespace Tundra
 
         private void InitMemoryBitmap()
         {
+            if (_graphics != null) _graphics.Dispose();
+            if (_bmp != null) _bmp.Dispose();
             _bmp = Global.LoadImage("sign_here.png");
             _graphics = Graphics.FromImage(_bmp);
-            _graphics.DrawRectangle(new Pen(Color.Black, 2), new Rectangle(0, 0, _bmp.Width - 1, _bmp.Height - 1));
+            using (Pen border = new Pen(Color.Black, 2))
+                _graphics.DrawRectangle(border, new Rectangle(0, 0, _bmp.Width - 1, _bmp.Height - 1));
         }
 
         /// <summary>

@@ -140,7 +140,7 @@ namespace Tundra
             bool b = true;
             buildingScan.country = MyAppSettings.Default.CountryCode;
             buildingScan.language = Global.Languages[MyAppSettings.Default.LanguageCode];
-            buildingScan.version = 0;
+            buildingScan.version = Global.GetVersionInfo();
             buildingScan.deviceName = Global.GetRegDeviceID();
             buildingScan.key = MyAppSettings.Default.TODKey;
 
@@ -1401,6 +1401,7 @@ namespace Tundra
             {
                 MessageBox.Show("A new executable has been installed.  Please exit and restart the Tundra application.");
             }
+            connMgr.RequestDisconnect();
 			this.Close();
 		}
 

@@ -244,10 +244,10 @@ namespace Tundra
 			{
 				ss.ExecuteNonQuery(sh.BuildUpdate("UPDATE packages", "WHERE stopkey = " + stopkey.ToString() + " and trackno = '" + ((string) li.Tag).Replace("'", "''") + "' and status <> 'VOI'"));
 
-				ss.Close();
 				// set the last modified flag on pkgs to now
 				Global.AddToPkgs(stopkey, 0, dtNow);
 			}
+			ss.Close();
 			dlg.Dispose();
 			dlg = null;
 			// regardless of save, cancel or void, update the list

@@ -180,6 +180,9 @@ namespace Tundra
             }
             catch
             {
+                Global.PlayAlarm(Global.SoundTypes.ERROR);
+                MessageBox.Show("Invalid Retention");
+                return false;
             }
 
             MyAppSettings.Default.CountryCode = txtCountry.Text;

@@ -2,8 +2,8 @@
  * Shows an on-screen keypad of image buttons under a text box and edits the box's text from button
  * clicks. Typed keys pass through a filter chosen by entryType. Callers set lower and entryType,
  * may call SetCaption, show the form, and read txtEntry after Ok. The Ok and Cancel buttons close
- * the form through their DialogResult. The keypad is built once in the constructor, so its rows
- * follow lower and entryType as they stand at that moment.
+ * the form through their DialogResult. The keypad is built when the form loads, so its rows
+ * follow lower and entryType as the caller set them.
  */
 using System;
 using System.Windows.Forms;
@@ -93,6 +93,7 @@ namespace Tundra
             this.MinimizeBox = false;
             this.Name = "frmKeyPad";
             this.Text = "frmKeyPad";
+            this.Load += new System.EventHandler(this.frmKeyPad_Load);
             this.ResumeLayout(false);
 
         }
@@ -106,8 +107,12 @@ namespace Tundra
             InitializeComponent();
             Global.LangTrans[] CConv ={ new Global.LangTrans(btnCancel, "Annuler") };
             Global.TransDialog(CConv);
-            SetupImageSIP();
             ShiftPress = false;
+        }
+
+        private void frmKeyPad_Load(object sender, EventArgs e)
+        {
+            SetupImageSIP();
         }
 
         #region SIP IMAGES

@@ -353,7 +353,7 @@ namespace Tundra
 					if(Global.IsASRCode(r_seg))
 						r_type = "ASR";
 				}
-				if(r_trackno.Substring(0,2) == "1Z")
+				if(r_trackno.Length == 18 && r_trackno.Substring(0,2) == "1Z")
 					r_trackno = "Z" + r_trackno.Substring(8,10);
 				sLine = "          " + r_trackno + " : " + packrs.fetch("account") + " : ";
 				sLine = sLine + packrs.fetchDouble("amtcol").ToString("####0.00") +

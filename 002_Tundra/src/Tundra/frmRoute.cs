@@ -261,6 +261,7 @@ namespace Tundra
 					frm.Dispose();
 					frm = null;
 				}
+				stmt.Close();
 				RefreshList(dailyseq);
 				Global.FormBringToFront(this);
 			}

@@ -26,7 +26,7 @@ namespace Tundra
 		const int		CUSTFIELD_CNT	= 6;
 		string[]		custFields	= {	"name"			, "address"				, "city"	, "prov"	, "postal"		, "createdate"	};
 		string[]		custTypes	=	{	"S"				, "S"					, "S"		, "S"		, "S"			, "D"			};
-		int[]			custLengths	=	{	25				, 35					, 20		, 9			, 15			, -1		};
+		int[]			custLengths	=	{	25				, 30					, 30		, 2			, 6			, -1		};
 
 
 		const int		SRVFIELD_CNT	=	8;
@@ -344,12 +344,12 @@ namespace Tundra
 				string[]	words;
 
 				DidCust = false;
-				rValue = true;
 
 				Delim myFile = new Delim();
 
 				if (myFile.Open(fileName, ","))
 				{
+					rValue = true;
 					long	xFileSize;
 					int				k = 0;
 					bool	delFlagS = true, delFlagI = true, delFlagB = true;
