@@ -383,9 +383,10 @@ namespace NorleRio
 			set 
 			{
 				// The new spacing is scaled before it is compared with the stored scaled value.
-				if (this.space != SIPControl.XFactor(value))
+				int tmpSpace = SIPControl.XFactor(value);
+				if (this.space != tmpSpace)
 				{
-					this.space = SIPControl.XFactor(value);
+					this.space = tmpSpace;
 					this.buttons.Clear();
 					InitButtons(); 
 				}
