@@ -56,11 +56,11 @@ namespace Tundra
             if (!Global.CheckPostal(this.txtPostal) && Global.UpdateCustomer(this.txtName.Text, this.txtAddr.Text, this.txtCity.Text, this.txtProv.Text, this.txtPostal.Text))
             {
                 this.stopkey = Global.UpdateStopRecord(this.maniDate, ref this.insertFlag, ref this.dailySeqno, this.txtName.Text, this.txtAddr.Text, this.txtCity.Text, this.txtProv.Text, this.txtPostal.Text, "P");
-                NorleRio.SqlStmt stxt = new NorleRio.SqlStmt();
-                stxt.Execute("SELECT * FROM stop WHERE stopkey = " + this.stopkey.ToString());
-                stxt.Read();
-                bool voidStop = !stxt.IsDBNull("puexcode");
-                if (Global.GetPackageCount(stxt, this.stopkey, false) > 0 || voidStop)
+                NorleRio.SqlStmt stmt = new NorleRio.SqlStmt();
+                stmt.Execute("SELECT * FROM stop WHERE stopkey = " + this.stopkey.ToString());
+                stmt.Read();
+                bool voidStop = !stmt.IsDBNull("puexcode");
+                if (Global.GetPackageCount(stmt, this.stopkey, false) > 0 || voidStop)
                 {
                     if (MessageBox.Show(Global.GetLang("Complete this pickup?", "Termine ce pickup?"), "Tundra", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                     {
@@ -68,25 +68,25 @@ namespace Tundra
                         helper.Add("completed", DateTime.Now);
                         helper.Add("status", "C");
                         helper.Add("sent", false);
-                        stxt.ExecuteNonQuery(helper.BuildUpdate("UPDATE stop", "WHERE stopkey = " + this.stopkey.ToString()));
+                        stmt.ExecuteNonQuery(helper.BuildUpdate("UPDATE stop", "WHERE stopkey = " + this.stopkey.ToString()));
                     }
                 }
-                stxt.Close();
+                stmt.Close();
                 this.DialogResult = DialogResult.Yes;
             }
         }
 
         private void btnExit_Click(object sender, EventArgs e)
         {
-            base.Close();
+            this.Close();
         }
 
         private void btnExcp_Click(object sender, EventArgs e)
         {
             if (!Global.CheckPostal(this.txtPostal))
             {
-                NorleRio.SqlStmt stxt = new NorleRio.SqlStmt();
-                if (Global.GetPackageCount(stxt, this.stopkey, true) == 0 || (this.stopkey == -1))
+                NorleRio.SqlStmt stmt = new NorleRio.SqlStmt();
+                if (Global.GetPackageCount(stmt, this.stopkey, true) == 0 || (this.stopkey == -1))
                 {
                     if (Global.UpdateCustomer(this.txtName.Text, this.txtAddr.Text, this.txtCity.Text, this.txtProv.Text, this.txtPostal.Text))
                     {
@@ -100,10 +100,10 @@ namespace Tundra
                         if (dialogResult == DialogResult.OK)
                         {
                             this.stopkey = Global.UpdateStopRecord(this.maniDate, ref this.insertFlag, ref this.dailySeqno, this.txtName.Text, this.txtAddr.Text, this.txtCity.Text, this.txtProv.Text, this.txtPostal.Text, "P");
-                            NorleRio.SqlHelper apdt = new NorleRio.SqlHelper();
-                            apdt.Add("puexcode", statusCode);
-                            apdt.Add("sent", false);
-                            stxt.ExecuteNonQuery(apdt.BuildUpdate("UPDATE stop", "WHERE stopkey = " + this.stopkey.ToString()));
+                            NorleRio.SqlHelper helper = new NorleRio.SqlHelper();
+                            helper.Add("puexcode", statusCode);
+                            helper.Add("sent", false);
+                            stmt.ExecuteNonQuery(helper.BuildUpdate("UPDATE stop", "WHERE stopkey = " + this.stopkey.ToString()));
                             this.btnDone_Click(sender, e);
                         }
                     }
@@ -112,7 +112,7 @@ namespace Tundra
                 {
                     MessageBox.Show(Global.GetLang("VOID any packages before changing pickup status", "Annuler colis avant de changer le statut"), "Tundra", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 }
-                stxt.Close();
+                stmt.Close();
             }
         }
 
@@ -133,9 +133,9 @@ namespace Tundra
                 }
                 else
                 {
-                    NorleRio.SqlStmt stxt = new NorleRio.SqlStmt();
-                    this.lblPkg.Text = "PKG=" + Global.GetPackageCount(stxt, this.stopkey, true);
-                    stxt.Close();
+                    NorleRio.SqlStmt stmt = new NorleRio.SqlStmt();
+                    this.lblPkg.Text = "PKG=" + Global.GetPackageCount(stmt, this.stopkey, true);
+                    stmt.Close();
                 }
                 Global.FormBringToFront(this);
             }
@@ -148,17 +148,17 @@ namespace Tundra
             clist.RefreshCust();
             if (clist.ShowDialog() == DialogResult.Yes)
             {
-                NorleRio.SqlStmt stxt = new NorleRio.SqlStmt();
-                stxt.Execute(string.Format("SELECT * FROM customer WHERE ndx = {0}", clist.selectedNdx));
-                if (stxt.Read())
+                NorleRio.SqlStmt stmt = new NorleRio.SqlStmt();
+                stmt.Execute(string.Format("SELECT * FROM customer WHERE ndx = {0}", clist.selectedNdx));
+                if (stmt.Read())
                 {
-                    this.txtName.Text = stxt.fetch("name");
-                    this.txtAddr.Text = stxt.fetch("address");
-                    this.txtCity.Text = stxt.fetch("city");
-                    this.txtProv.Text = stxt.fetch("prov");
-                    this.txtPostal.Text = stxt.fetch("postal");
+                    this.txtName.Text = stmt.fetch("name");
+                    this.txtAddr.Text = stmt.fetch("address");
+                    this.txtCity.Text = stmt.fetch("city");
+                    this.txtProv.Text = stmt.fetch("prov");
+                    this.txtPostal.Text = stmt.fetch("postal");
                 }
-                stxt.Close();
+                stmt.Close();
             }
             clist.Dispose();
             clist = null;
@@ -187,23 +187,23 @@ namespace Tundra
             this.stopkey = -1;
             if ((this.dailySeqno >= 0) && !this.insertFlag)
             {
-                NorleRio.SqlStmt stxt = new NorleRio.SqlStmt();
-                stxt.Execute("SELECT * FROM stop WHERE schdate = {ts '" + this.maniDate.ToString("yyyy-MM-dd") + " 00:00:00'} and dailyseq = " + this.dailySeqno.ToString());
-                if (stxt.Read())
+                NorleRio.SqlStmt stmt = new NorleRio.SqlStmt();
+                stmt.Execute("SELECT * FROM stop WHERE schdate = {ts '" + this.maniDate.ToString("yyyy-MM-dd") + " 00:00:00'} and dailyseq = " + this.dailySeqno.ToString());
+                if (stmt.Read())
                 {
-                    int pkgs = stxt.fetchInt("pkgs");
+                    int pkgs = stmt.fetchInt("pkgs");
                     this.lblPkg.Text = "PKG=" + pkgs.ToString();
                     if (pkgs > 0)
                     {
                         this.btnExcp.Enabled = false;
                     }
-                    this.stopkey = stxt.fetchInt("stopkey");
-                    this.txtName.Text = stxt.fetch("custname");
-                    this.txtAddr.Text = stxt.fetch("address");
-                    this.txtCity.Text = stxt.fetch("city");
-                    this.txtProv.Text = stxt.fetch("prov");
-                    this.txtPostal.Text = stxt.fetch("postal");
-                    if (stxt.fetch("status") == "C")
+                    this.stopkey = stmt.fetchInt("stopkey");
+                    this.txtName.Text = stmt.fetch("custname");
+                    this.txtAddr.Text = stmt.fetch("address");
+                    this.txtCity.Text = stmt.fetch("city");
+                    this.txtProv.Text = stmt.fetch("prov");
+                    this.txtPostal.Text = stmt.fetch("postal");
+                    if (stmt.fetch("status") == "C")
                     {
                         this.stopkey = -1;
                         this.lblStatus.Text = Global.GetLang("Completed", "Termine");
@@ -213,7 +213,7 @@ namespace Tundra
                         this.btnDone.Enabled = false;
                     }
                 }
-                stxt.Close();
+                stmt.Close();
             }
         }
 
@@ -239,140 +239,140 @@ namespace Tundra
             this.txtProv = new NorleRio.MyTextBox();
             this.lblStat = new Label();
             this.btnExit = new Button();
-            base.SuspendLayout();
-            this.btnPackage.Location = new Point(0xb2, 0xee);
+            this.SuspendLayout();
+            this.btnPackage.Location = new Point(178, 238);
             this.btnPackage.Name = "btnPackage";
-            this.btnPackage.Size = new Size(0x38, 20);
+            this.btnPackage.Size = new Size(56, 20);
             this.btnPackage.TabIndex = 40;
             this.btnPackage.Text = "PKG";
             this.btnPackage.Click += new EventHandler(this.btnPackage_Click);
-            this.btnDone.Location = new Point(6, 0xee);
+            this.btnDone.Location = new Point(6, 238);
             this.btnDone.Name = "btnDone";
-            this.btnDone.Size = new Size(0x3a, 20);
-            this.btnDone.TabIndex = 0x27;
+            this.btnDone.Size = new Size(58, 20);
+            this.btnDone.TabIndex = 39;
             this.btnDone.Text = "DONE";
             this.btnDone.Click += new EventHandler(this.btnDone_Click);
-            this.lblPkg.Location = new Point(0xa8, 0xd5);
+            this.lblPkg.Location = new Point(168, 213);
             this.lblPkg.Name = "lblPkg";
             this.lblPkg.Size = new Size(60, 20);
             this.lblPkg.Text = "PKG=0";
-            this.lblStatus.Location = new Point(0x3f, 0xd5);
+            this.lblStatus.Location = new Point(63, 213);
             this.lblStatus.Name = "lblStatus";
-            this.lblStatus.Size = new Size(0x40, 20);
+            this.lblStatus.Size = new Size(64, 20);
             this.lblStatus.Text = "Completed";
-            this.txtPostal.Location = new Point(0x3e, 0xb8);
+            this.txtPostal.Location = new Point(62, 184);
             this.txtPostal.MaxLength = 6;
             this.txtPostal.Name = "txtPostal";
-            this.txtPostal.Size = new Size(0x5c, 0x15);
-            this.txtPostal.TabIndex = 0x26;
+            this.txtPostal.Size = new Size(92, 21);
+            this.txtPostal.TabIndex = 38;
             this.txtPostal.KeyUp += new KeyEventHandler(this.txt_KeyUp);
             this.txtPostal.KeyPress += new KeyPressEventHandler(this.txtPostal_KeyPress);
-            this.lblPostal.Location = new Point(6, 0xb8);
+            this.lblPostal.Location = new Point(6, 184);
             this.lblPostal.Name = "lblPostal";
-            this.lblPostal.Size = new Size(0x34, 20);
+            this.lblPostal.Size = new Size(52, 20);
             this.lblPostal.Text = "POSTAL";
-            this.lblProv.Location = new Point(6, 0x98);
+            this.lblProv.Location = new Point(6, 152);
             this.lblProv.Name = "lblProv";
-            this.lblProv.Size = new Size(0x34, 20);
+            this.lblProv.Size = new Size(52, 20);
             this.lblProv.Text = "PROV";
-            this.txtCity.Location = new Point(0x3e, 120);
+            this.txtCity.Location = new Point(62, 120);
             this.txtCity.MaxLength = 30;
             this.txtCity.Name = "txtCity";
-            this.txtCity.Size = new Size(0xa8, 0x15);
-            this.txtCity.TabIndex = 0x24;
+            this.txtCity.Size = new Size(168, 21);
+            this.txtCity.TabIndex = 36;
             this.txtCity.KeyUp += new KeyEventHandler(this.txt_KeyUp);
             this.txtCity.KeyPress += new KeyPressEventHandler(this.txtName_KeyPress);
             this.lblCity.Location = new Point(6, 120);
             this.lblCity.Name = "lblCity";
-            this.lblCity.Size = new Size(0x34, 20);
+            this.lblCity.Size = new Size(52, 20);
             this.lblCity.Text = "CITY";
-            this.txtAddr.Location = new Point(0x3e, 0x58);
+            this.txtAddr.Location = new Point(62, 88);
             this.txtAddr.MaxLength = 30;
             this.txtAddr.Name = "txtAddr";
-            this.txtAddr.Size = new Size(0xa8, 0x15);
-            this.txtAddr.TabIndex = 0x23;
+            this.txtAddr.Size = new Size(168, 21);
+            this.txtAddr.TabIndex = 35;
             this.txtAddr.KeyUp += new KeyEventHandler(this.txt_KeyUp);
             this.txtAddr.KeyPress += new KeyPressEventHandler(this.txtName_KeyPress);
-            this.lblAddr.Location = new Point(6, 0x58);
+            this.lblAddr.Location = new Point(6, 88);
             this.lblAddr.Name = "lblAddr";
-            this.lblAddr.Size = new Size(0x34, 20);
+            this.lblAddr.Size = new Size(52, 20);
             this.lblAddr.Text = "ADDR";
-            this.txtName.Location = new Point(0x3e, 0x38);
-            this.txtName.MaxLength = 0x19;
+            this.txtName.Location = new Point(62, 56);
+            this.txtName.MaxLength = 25;
             this.txtName.Name = "txtName";
-            this.txtName.Size = new Size(0xa8, 0x15);
-            this.txtName.TabIndex = 0x22;
+            this.txtName.Size = new Size(168, 21);
+            this.txtName.TabIndex = 34;
             this.txtName.KeyUp += new KeyEventHandler(this.txt_KeyUp);
             this.txtName.KeyPress += new KeyPressEventHandler(this.txtName_KeyPress);
-            this.lblName.Location = new Point(6, 0x38);
+            this.lblName.Location = new Point(6, 56);
             this.lblName.Name = "lblName";
-            this.lblName.Size = new Size(0x34, 20);
+            this.lblName.Size = new Size(52, 20);
             this.lblName.Text = "NAME";
-            this.btnSearch.Location = new Point(0x58, 0x1c);
+            this.btnSearch.Location = new Point(88, 28);
             this.btnSearch.Name = "btnSearch";
-            this.btnSearch.Size = new Size(0x48, 20);
-            this.btnSearch.TabIndex = 0x21;
+            this.btnSearch.Size = new Size(72, 20);
+            this.btnSearch.TabIndex = 33;
             this.btnSearch.Text = "SEARCH";
             this.btnSearch.Click += new EventHandler(this.btnSearch_Click);
             this.lblPickup.Font = new Font("Tahoma", 9f, FontStyle.Bold);
             this.lblPickup.Location = new Point(8, 8);
             this.lblPickup.Name = "lblPickup";
-            this.lblPickup.Size = new Size(0x88, 20);
+            this.lblPickup.Size = new Size(136, 20);
             this.lblPickup.Text = "PICKUP STOP";
-            this.btnExcp.Location = new Point(0x4e, 0xee);
+            this.btnExcp.Location = new Point(78, 238);
             this.btnExcp.Name = "btnExcp";
-            this.btnExcp.Size = new Size(0x56, 20);
+            this.btnExcp.Size = new Size(86, 20);
             this.btnExcp.TabIndex = 50;
             this.btnExcp.Text = "STOP EXCP";
             this.btnExcp.Click += new EventHandler(this.btnExcp_Click);
-            this.txtProv.Location = new Point(0x3e, 0x98);
+            this.txtProv.Location = new Point(62, 152);
             this.txtProv.MaxLength = 2;
             this.txtProv.Name = "txtProv";
-            this.txtProv.Size = new Size(80, 0x15);
-            this.txtProv.TabIndex = 0x25;
+            this.txtProv.Size = new Size(80, 21);
+            this.txtProv.TabIndex = 37;
             this.txtProv.KeyUp += new KeyEventHandler(this.txt_KeyUp);
             this.txtProv.KeyPress += new KeyPressEventHandler(this.txtProv_KeyPress);
-            this.lblStat.Location = new Point(6, 0xd4);
+            this.lblStat.Location = new Point(6, 212);
             this.lblStat.Name = "lblStat";
-            this.lblStat.Size = new Size(0x34, 20);
+            this.lblStat.Size = new Size(52, 20);
             this.lblStat.Text = "STATUS";
-            this.btnExit.Location = new Point(0xb9, 0);
+            this.btnExit.Location = new Point(185, 0);
             this.btnExit.Name = "btnExit";
-            this.btnExit.Size = new Size(0x37, 20);
+            this.btnExit.Size = new Size(55, 20);
             this.btnExit.TabIndex = 61;
             this.btnExit.Text = "Exit";
             this.btnExit.Click += new EventHandler(this.btnExit_Click);
-            base.AutoScaleDimensions = new SizeF(96f, 96f);
-            base.AutoScaleMode = AutoScaleMode.Dpi;
+            this.AutoScaleDimensions = new SizeF(96f, 96f);
+            this.AutoScaleMode = AutoScaleMode.Dpi;
             this.AutoScroll = true;
-            base.ClientSize = new Size(240, 268);
-            base.ControlBox = false;
-            base.Controls.Add(this.btnExit);
-            base.Controls.Add(this.lblStat);
-            base.Controls.Add(this.txtProv);
-            base.Controls.Add(this.btnExcp);
-            base.Controls.Add(this.btnPackage);
-            base.Controls.Add(this.btnDone);
-            base.Controls.Add(this.lblPkg);
-            base.Controls.Add(this.lblStatus);
-            base.Controls.Add(this.txtPostal);
-            base.Controls.Add(this.lblPostal);
-            base.Controls.Add(this.lblProv);
-            base.Controls.Add(this.txtCity);
-            base.Controls.Add(this.lblCity);
-            base.Controls.Add(this.txtAddr);
-            base.Controls.Add(this.lblAddr);
-            base.Controls.Add(this.txtName);
-            base.Controls.Add(this.lblName);
-            base.Controls.Add(this.btnSearch);
-            base.Controls.Add(this.lblPickup);
-            base.Menu = this.mainMenu1;
-            base.MinimizeBox = false;
-            base.Name = "frmPickup";
+            this.ClientSize = new Size(240, 268);
+            this.ControlBox = false;
+            this.Controls.Add(this.btnExit);
+            this.Controls.Add(this.lblStat);
+            this.Controls.Add(this.txtProv);
+            this.Controls.Add(this.btnExcp);
+            this.Controls.Add(this.btnPackage);
+            this.Controls.Add(this.btnDone);
+            this.Controls.Add(this.lblPkg);
+            this.Controls.Add(this.lblStatus);
+            this.Controls.Add(this.txtPostal);
+            this.Controls.Add(this.lblPostal);
+            this.Controls.Add(this.lblProv);
+            this.Controls.Add(this.txtCity);
+            this.Controls.Add(this.lblCity);
+            this.Controls.Add(this.txtAddr);
+            this.Controls.Add(this.lblAddr);
+            this.Controls.Add(this.txtName);
+            this.Controls.Add(this.lblName);
+            this.Controls.Add(this.btnSearch);
+            this.Controls.Add(this.lblPickup);
+            this.Menu = this.mainMenu1;
+            this.MinimizeBox = false;
+            this.Name = "frmPickup";
             this.Text = "UPS TPD";
-            base.Load += new EventHandler(this.frmPickup_Load);
-            base.Closing += new CancelEventHandler(this.frmPickup_Closing);
-            base.ResumeLayout(false);
+            this.Load += new EventHandler(this.frmPickup_Load);
+            this.Closing += new CancelEventHandler(this.frmPickup_Closing);
+            this.ResumeLayout(false);
         }
 
         private void txt_KeyUp(object sender, KeyEventArgs e)
@@ -399,10 +399,10 @@ namespace Tundra
         {
             if (this.stopkey != -1)
             {
-                NorleRio.SqlStmt txt = new NorleRio.SqlStmt();
-                txt.ExecuteNonQuery("DELETE FROM packages WHERE stopkey = " + this.stopkey.ToString());
-                txt.ExecuteNonQuery("DELETE FROM stop WHERE stopkey = " + this.stopkey.ToString());
-                txt.Close();
+                NorleRio.SqlStmt stmt = new NorleRio.SqlStmt();
+                stmt.ExecuteNonQuery("DELETE FROM packages WHERE stopkey = " + this.stopkey.ToString());
+                stmt.ExecuteNonQuery("DELETE FROM stop WHERE stopkey = " + this.stopkey.ToString());
+                stmt.Close();
             }
         }
     }
