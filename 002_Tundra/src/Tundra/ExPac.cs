@@ -5,12 +5,12 @@ namespace Tundra
     using System.ComponentModel;
     using System.Windows.Forms;
 
-    public class stuff
+    public class RouteStop
     {
         public int dailySeq;
         public int ndx;
 
-        public stuff(int dailySeq, int ndx)
+        public RouteStop(int dailySeq, int ndx)
         {
             this.dailySeq = dailySeq;
             this.ndx = ndx;

@@ -194,7 +194,7 @@ namespace Tundra
 				}
 				int mydailyseq;
 				mydailyseq = stmt.fetchInt("dailyseq");
-				lvi.Tag = new stuff(mydailyseq,stmt.fetchInt("ndx"));
+				lvi.Tag = new RouteStop(mydailyseq,stmt.fetchInt("ndx"));
 				lvi.Text = lvi.Text + mydailyseq.ToString("000") + " " + stmt.fetch("custname");
 				lvi.SubItems.Add(stmt.fetch("ADDRESS"));
 				lvi.SubItems.Add(stmt.fetchInt("PKGS").ToString());
@@ -214,9 +214,9 @@ namespace Tundra
 				int cnt = 0;
 				foreach(ListViewItem lvi in listView1.Items)
 				{
-					stuff mystuff;
-					mystuff = (stuff)lvi.Tag;
-					if(mystuff.dailySeq == seqno)
+					RouteStop stop;
+					stop = (RouteStop)lvi.Tag;
+					if(stop.dailySeq == seqno)
 					{
 						lvi.Selected = true;
 						listView1.EnsureVisible(cnt);
@@ -286,13 +286,13 @@ namespace Tundra
 				int i = listView1.SelectedIndices[0];
 				if(i > 0)
 				{
-					stuff xx = (stuff)listView1.Items[i].Tag;
-					stuff zz = (stuff)listView1.Items[i-1].Tag;
+					RouteStop selected = (RouteStop)listView1.Items[i].Tag;
+					RouteStop adjacent = (RouteStop)listView1.Items[i-1].Tag;
 					SqlStmt sql = new SqlStmt();
-					sql.ExecuteNonQuery("UPDATE stop SET dailyseq = " + xx.dailySeq.ToString() + " WHERE ndx = " + zz.ndx.ToString());
-					sql.ExecuteNonQuery("UPDATE stop SET dailyseq = " + zz.dailySeq.ToString() + " WHERE ndx = " + xx.ndx.ToString());
+					sql.ExecuteNonQuery("UPDATE stop SET dailyseq = " + selected.dailySeq.ToString() + " WHERE ndx = " + adjacent.ndx.ToString());
+					sql.ExecuteNonQuery("UPDATE stop SET dailyseq = " + adjacent.dailySeq.ToString() + " WHERE ndx = " + selected.ndx.ToString());
 					sql.Close();
-					RefreshList(zz.dailySeq);
+					RefreshList(adjacent.dailySeq);
 				}
 			}
 		}
@@ -304,13 +304,13 @@ namespace Tundra
 				int i = listView1.SelectedIndices[0];
 				if(i < (listView1.Items.Count - 1))
 				{
-					stuff xx = (stuff)listView1.Items[i].Tag;
-					stuff zz = (stuff)listView1.Items[i+1].Tag;
+					RouteStop selected = (RouteStop)listView1.Items[i].Tag;
+					RouteStop adjacent = (RouteStop)listView1.Items[i+1].Tag;
 					SqlStmt sql = new SqlStmt();
-					sql.ExecuteNonQuery("UPDATE stop SET dailyseq = " + xx.dailySeq.ToString() + " WHERE ndx = " + zz.ndx.ToString());
-					sql.ExecuteNonQuery("UPDATE stop SET dailyseq = " + zz.dailySeq.ToString() + " WHERE ndx = " + xx.ndx.ToString());
+					sql.ExecuteNonQuery("UPDATE stop SET dailyseq = " + selected.dailySeq.ToString() + " WHERE ndx = " + adjacent.ndx.ToString());
+					sql.ExecuteNonQuery("UPDATE stop SET dailyseq = " + adjacent.dailySeq.ToString() + " WHERE ndx = " + selected.ndx.ToString());
 					sql.Close();
-					RefreshList(zz.dailySeq);
+					RefreshList(adjacent.dailySeq);
 				}
 			}
 		}
