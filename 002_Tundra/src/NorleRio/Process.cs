@@ -89,10 +89,10 @@ namespace NorleRio
 			//Do Nothing
 		}
 
-		private Process(IntPtr id, uint p, string procname, int threadcount, int baseaddress)
+		private Process(IntPtr id, uint moduleId, string procname, int threadcount, int baseaddress)
 		{
 			handle		= id;
-			procId			= p;
+			procId			= moduleId;
 			processName		= procname;
 			threadCount	= threadcount;
 			baseAddress	= baseaddress;

@@ -86,18 +86,18 @@ namespace NorleRio
 		public static int XFactor(int x)
 		{
 			// Calibrated to 240x320 screens
-			double minSize = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+			double screenWidth = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
 
-			double scale = minSize / 240;
+			double scale = screenWidth / 240;
 			return (int)(scale * x);
 		}
 
 		public static int YFactor(int y)
 		{
 			// Calibrated to 240x320 screens
-			double minSize = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
+			double screenHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 
-			double scale = minSize / 320;
+			double scale = screenHeight / 320;
 			return (int)(scale * y);
 		}
 
@@ -108,9 +108,9 @@ namespace NorleRio
 		public static int FactorX(int x)
 		{
 			// Calibrated to 240x320 screens
-			double minSize = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+			double screenWidth = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
 
-			double scale = minSize / 240;
+			double scale = screenWidth / 240;
 			return (int)(x / scale);
 		}
 
@@ -120,9 +120,9 @@ namespace NorleRio
 		public static int FactorY(int y)
 		{
 			// Calibrated to 240x320 screens
-			double minSize = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
+			double screenHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 
-			double scale = minSize / 320;
+			double scale = screenHeight / 320;
 			return (int)(y / scale);
 		}
 
@@ -276,9 +276,9 @@ namespace NorleRio
 			gx.DrawImage(image, rc, rcSrc, GraphicsUnit.Pixel);
 
 			SizeF size = gx.MeasureString(text, this.Font);
-			int width = rc.Left + (int)(rc.Width - size.Width) / 2;
-			int height = rc.Top + (int)(rc.Height - size.Height) / 2;
-			gx.DrawString(text, this.Font, textBrush, width, height);
+			int textLeft = rc.Left + (int)(rc.Width - size.Width) / 2;
+			int textTop = rc.Top + (int)(rc.Height - size.Height) / 2;
+			gx.DrawString(text, this.Font, textBrush, textLeft, textTop);
 
 			textBrush.Dispose();
 		}
@@ -290,9 +290,9 @@ namespace NorleRio
 			gx.FillRectangle(backBrush, rc);
 
 			SizeF size = gx.MeasureString(text, this.Font);
-			int width = rc.Left + (int)(rc.Width - size.Width) / 2;
-			int height = rc.Top + (int)(rc.Height - size.Height) / 2;
-			gx.DrawString (text, this.Font, textBrush, width, height);
+			int textLeft = rc.Left + (int)(rc.Width - size.Width) / 2;
+			int textTop = rc.Top + (int)(rc.Height - size.Height) / 2;
+			gx.DrawString (text, this.Font, textBrush, textLeft, textTop);
 			// The border is drawn last so the fill does not cover it.
 			gx.DrawRectangle(blackPen, rc);
 

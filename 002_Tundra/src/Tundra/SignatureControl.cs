@@ -74,11 +74,11 @@ namespace Tundra
                 InitMemoryBitmap();
 
             // Create a rectangle around the entire bitmap
-            Rectangle destinationRectangle = new Rectangle(0, 0,
+            Rectangle sourceRectangle = new Rectangle(0, 0,
                 _bmp.Width, _bmp.Height);
 
             e.Graphics.DrawImage(_bmp, this.ClientRectangle,
-                destinationRectangle, GraphicsUnit.Pixel);
+                sourceRectangle, GraphicsUnit.Pixel);
         }
 
         /// <summary>

@@ -213,14 +213,14 @@ namespace Tundra
                 b.ImageDown = blankdn;
             }
             sipImage.Rows.Add(r7);
-            ButtonRow r9 = new ButtonRow(new string[] { "5", "6", "7", "8", "9" }, keyWidth, 188);
-            r9.Space = 1;
-            foreach (KeyButton b in r9.Buttons)
+            ButtonRow r8 = new ButtonRow(new string[] { "5", "6", "7", "8", "9" }, keyWidth, 188);
+            r8.Space = 1;
+            foreach (KeyButton b in r8.Buttons)
             {
                 b.Image = blank;
                 b.ImageDown = blankdn;
             }
-            sipImage.Rows.Add(r9);
+            sipImage.Rows.Add(r8);
             // HOOK UI
             sipImage.ButtonClick +=new ButtonClickEventHandler(sipFull_ButtonClick);
             Controls.Add(sipImage);
