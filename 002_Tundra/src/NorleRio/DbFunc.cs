@@ -77,8 +77,7 @@ namespace NorleRio
         public static string GetOEMInfo()
         {
             
-            string oemString = "";
-            string oemBuffer = oemString.PadRight(128);
+            string oemBuffer = "".PadRight(128);
             string oemInfo = "";
             int result = SystemParametersInfo(SPI_GETOEMINFO, oemBuffer.Length, oemBuffer, 0);
             if (result != 0)

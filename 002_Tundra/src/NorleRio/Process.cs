@@ -299,7 +299,7 @@ namespace NorleRio
         /// </summary>
         public static void Terminate(IntPtr handle)
         {
-            TerminateProcess((IntPtr)handle, 0);
+            TerminateProcess(handle, 0);
         }
 
 		public static Process[] GetProcesses()

@@ -409,8 +409,7 @@ namespace Tundra
 
         private static bool ServiceFlag(string serviceCode, string flags)
         {
-            object set = ExecuteScalar("SELECT count(*) FROM srvcodes WHERE code = @code AND (" + flags + ")", "@code", serviceCode);
-            return Convert.ToInt32(set) > 0;
+            return Convert.ToInt32(ExecuteScalar("SELECT count(*) FROM srvcodes WHERE code = @code AND (" + flags + ")", "@code", serviceCode)) > 0;
         }
 
         public static bool IsCODCode(string serviceCode)

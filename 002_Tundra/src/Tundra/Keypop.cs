@@ -41,7 +41,7 @@ namespace Tundra
 		public void Add(NorleRio.MyTextBox ctrl, string text, bool pass, bool lowerC, CallbackDelegate callback)
 		{
 			ctrl.MyDoubleClick += new System.EventHandler(TextBox_Popup);
-			ctrls.Add(new KeyPopup((System.Windows.Forms.Control)ctrl, text, pass, ((System.Windows.Forms.TextBoxBase)ctrl).MaxLength, lowerC, callback));
+			ctrls.Add(new KeyPopup(ctrl, text, pass, ctrl.MaxLength, lowerC, callback));
 		}
 
 		public void Add(NorleRio.MyTextBox ctrl, string text, bool pass, bool lowerC)
@@ -64,7 +64,6 @@ namespace Tundra
             frmKeyPad keypad = new frmKeyPad();
             System.Windows.Forms.Control ctrl = null;
             CallbackDelegate callback = null;
-			int val;
 
 			foreach(KeyPopup ele in ctrls)
 			{
@@ -74,13 +73,12 @@ namespace Tundra
 					ctrl = ele.ctrl;
 					callback = ele.CallBack;
 					keypad.txtEntry.Text = ele.ctrl.Text;
-					((System.Windows.Forms.TextBoxBase)keypad.txtEntry).MaxLength = ele.entryLen;
+					keypad.txtEntry.MaxLength = ele.entryLen;
 					keypad.entryType = Keypop.EntryType.NORMAL;
 					keypad.lower = ele.lowerCase;
 					if(ele.ctrl.Tag != null && ele.ctrl.Tag.GetType() == typeof(string))
 					{
-						val = System.Convert.ToInt32(ele.ctrl.Tag);
-						keypad.entryType = (Keypop.EntryType)val;
+						keypad.entryType = (Keypop.EntryType)System.Convert.ToInt32(ele.ctrl.Tag);
 					}
 					if(ele.passFlag)
 					{

@@ -244,7 +244,7 @@ namespace Tundra
                 // Launch the next form...
                 frmRoute f = new frmRoute();
                 f.maniDate = (DateTime)listView.Items[
-                    (int)listView.SelectedIndices[0]].Tag;
+                    listView.SelectedIndices[0]].Tag;
                 f.ShowDialog();
                 f.Dispose();
                 f = null;

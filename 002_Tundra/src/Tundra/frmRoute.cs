@@ -235,7 +235,7 @@ namespace Tundra
 		{
 			if(listView1.SelectedIndices.Count > 0)
 			{
-				string str = (string)listView1.Items[listView1.SelectedIndices[0]].Text;
+				string str = listView1.Items[listView1.SelectedIndices[0]].Text;
 				int dailyseq = Convert.ToInt32(str.Substring(1,3));
 				SqlStmt stmt = new SqlStmt();
 				stmt.Execute("SELECT * FROM stop WHERE schdate = {ts '" + maniDate.ToString("yyyy-MM-dd") + " 00:00:00'} and dailyseq = " + dailyseq.ToString());

@@ -350,16 +350,13 @@ namespace Tundra
 				if (myFile.Open(fileName, ","))
 				{
 					rValue = true;
-					long	xFileSize;
 					int				k = 0;
 					bool	delFlagS = true, delFlagI = true, delFlagB = true;
-
-					xFileSize = myFile.FileSize;
 
 					lblProgress.Visible = true;
 					barProgress.Visible = true;
 					barProgress.Minimum = 0;
-					barProgress.Maximum = (int)xFileSize;
+					barProgress.Maximum = (int)myFile.FileSize;
 					barProgress.Value = 0;
 
 					while (myFile.ReadWords(out words))

@@ -22,7 +22,7 @@ namespace OpenNETCF.Net
         {
             lock (syncRoot)
             {
-                Guid = new Guid((byte[])Marshal2.ReadByteArray(baseAddr, 0, 16));
+                Guid = new Guid(Marshal2.ReadByteArray(baseAddr, 0, 16));
                 // the description is null terminated;
                 // the terminator is not included in the composed string
                 Description = Marshal2.PtrToStringUni(baseAddr, 16, 256);
