@@ -321,7 +321,7 @@ namespace NorleRio
             {
                 try
                 {
-                    Byte[] binaryData = System.Convert.FromBase64String(@base64);
+                    Byte[] binaryData = System.Convert.FromBase64String(base64);
                     ret = System.Text.Encoding.UTF8.GetString(binaryData, 0, binaryData.Length);
                 } catch { }
             }

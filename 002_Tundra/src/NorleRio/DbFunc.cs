@@ -279,7 +279,7 @@ namespace NorleRio
                                         case DTypes.DbTime :
                                             try
                                             {
-                                                tsTime = TimeSpan.Parse((words[colNumber[i]]));
+                                                tsTime = TimeSpan.Parse(words[colNumber[i]]);
                                             }   catch  {tsTime = TimeSpan.FromTicks(0);}
                                             if (colName[i].Length > 0)
                                             {                                                

@@ -145,7 +145,7 @@ namespace NorleRio
             // True once at least one column has been added since the last Clear; the builders
             // still return text when the lists are empty, so this lets a caller tell that case
             // apart.
-            return ((ColumnList.Length > 0));
+            return ColumnList.Length > 0;
         }
 
 		/// <summary>
@@ -193,7 +193,7 @@ namespace NorleRio
             {
                 // A missing column yields an empty string, the same result as a column whose
                 // stored value is empty.
-                return new String(' ',0);
+                return string.Empty;
             }
         }
 

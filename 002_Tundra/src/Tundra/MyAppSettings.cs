@@ -174,7 +174,7 @@ namespace Tundra
         // Language code for the application
         public Global.LanguageCodes LanguageCode
         {
-            get { return (Global.LanguageCodes)this.GetKeyDefault("LanguageCode", 0); }
+            get { return (Global.LanguageCodes)this.GetKeyDefault("LanguageCode", (int)Global.LanguageCodes.ENGLISH); }
             set { this.ChangeKey("LanguageCode", (int)value); }
         }
 
@@ -186,7 +186,7 @@ namespace Tundra
         }
         public Global.PostalRegions PostalRegion
         {
-            get { return (Global.PostalRegions)this.GetKeyDefault("PostalRegion", 3); }
+            get { return (Global.PostalRegions)this.GetKeyDefault("PostalRegion", (int)Global.PostalRegions.OPTIONAL); }
             set { this.ChangeKey("PostalRegion", (int)value); }
         }
 

@@ -67,7 +67,7 @@ namespace Tundra
         // Pads the code and then cuts it to exactly six characters, so "LOA" becomes "LOA   ".
         // Every combo entry therefore ends in a fixed-width code that
         // cboScanType_SelectedIndexChanged reads back from the end.
-        t = t.Substring(0, 7 - 1); // 6 chars
+        t = t.Substring(0, 6);
         t = " - " + t;
         cboScanType.Items.Add(s.fetch("description") + t);
         guiList.Add(s.fetchFull("guidisplay"));
