@@ -353,7 +353,7 @@ namespace Tundra {
         {
             // The cast assumes Url uses http or https; another scheme yields a request of a
             // different type and fails here.
-            HttpWebRequest w = (HttpWebRequest)base.GetWebRequest(uri);
+            HttpWebRequest request = (HttpWebRequest)base.GetWebRequest(uri);
 
             // With PreAuthenticate off, this block is skipped and the request goes out exactly as
             // the base class built it.
@@ -363,17 +363,17 @@ namespace Tundra {
                 // plain NetworkCredential returns itself, while a CredentialCache returns only a
                 // matching entry. Credentials must therefore be set before any call while
                 // PreAuthenticate is on.
-                NetworkCredential n = base.Credentials.GetCredential(uri, "Basic");
+                NetworkCredential credential = base.Credentials.GetCredential(uri, "Basic");
 
-                if (n != null)
+                if (credential != null)
                 {
                     // The header value is Base64 of user:password in UTF-8. For example, user "ab"
                     // and password "cd" give "ab:cd", bytes 61 62 3A 63 64, encoded as "YWI6Y2Q=".
-                    byte[] c = new UTF8Encoding().GetBytes(n.UserName + ":" + n.Password);
+                    byte[] credentialBuffer = new UTF8Encoding().GetBytes(credential.UserName + ":" + credential.Password);
 
                     // Setting the header by name replaces any Authorization value already on the
                     // request, so only one credential is sent.
-                    w.Headers["Authorization"] = "Basic " + Convert.ToBase64String(c);
+                    request.Headers["Authorization"] = "Basic " + Convert.ToBase64String(credentialBuffer);
                 }
                 else
                 {
@@ -383,7 +383,7 @@ namespace Tundra {
                 }
             }
 
-            return w;
+            return request;
         }
 
         public void RaiseGPRSConnection()
