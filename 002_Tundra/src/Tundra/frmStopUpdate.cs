@@ -317,15 +317,15 @@ namespace Tundra
 			stmt.Execute("SELECT * FROM packages WHERE stopkey = " + stopkey + " and status <> 'VOI'");
 			listView.Items.Clear();
 
-			bool flag=false;
+			bool needsAttention=false;
 
 			while (stmt.Read())
 			{
 				if (!pickupFlag)
 				{
-					flag=false;
+					needsAttention=false;
 					if (stmt.fetchDouble("amtdue") > 0 && stmt.fetchDouble("amtcol") <= 0)
-						flag=true;
+						needsAttention=true;
 					else 
 					{
 						string l_func;
@@ -337,7 +337,7 @@ namespace Tundra
 								&& (!stmt.fetchBool("expac") || stmt.fetch("returnlbl").Trim().Length == 0))
 								|| (Global.IsPacCode(l_func)
 								&& !stmt.fetchBool("expac")))
-								flag=true;
+								needsAttention=true;
 						}
 					}
 				}
@@ -351,7 +351,7 @@ namespace Tundra
 					item.Text="Z" + item.Text.Substring(8,10);
 
 				if (!pickupFlag)
-					if (flag)
+					if (needsAttention)
 						item.Text="*" + item.Text;
 					else
 						item.Text="  " + item.Text;
