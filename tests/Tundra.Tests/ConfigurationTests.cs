@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tundra.Tests
 {
-    // T2 and T3: the configuration screen and the commission.
+    // The configuration screen and the commission.
     public class ConfigurationTests
     {
         static void Fill(frmDriver f, string contract, string loop, string country, string currency)

@@ -9,7 +9,7 @@ using Process = System.Diagnostics.Process;
 
 namespace Tundra.Tests
 {
-    // T9 communication, T10 print, T11 keypad, T12 exit.
+    // Communication, print, the keypad and exit.
     public class DeviceJobTests
     {
         // A day's work: two building scans, a completed pickup, a signed delivery.

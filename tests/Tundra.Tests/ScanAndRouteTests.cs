@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tundra.Tests
 {
-    // T4 building scan, T5 manifests and route, T8 customer list.
+    // Building scan, manifests and route, customer list.
     public class ScanAndRouteTests
     {
         const string Good1 = "1Z999AA10123456784";

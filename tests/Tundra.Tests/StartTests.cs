@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tundra.Tests
 {
-    // T1: the start, through the main menu and its splash.
+    // The start, through the main menu and its splash.
     public class StartTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tundra.Tests
 {
-    // T6 pickup stop, T7 delivery stop.
+    // Pickup and delivery stops.
     public class StopTests
     {
         const string Cod = "1Z1234560412345679";     // service 04: COD

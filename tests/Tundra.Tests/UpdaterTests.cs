@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tundra.Tests
 {
-    // U1: the updater as the driver program starts it, from \application\tpd.
+    // The updater as the driver program starts it, from \application\tpd.
     public class UpdaterTests : IDisposable
     {
         const string AppFolder = "/application/tpd";
