@@ -96,7 +96,7 @@ namespace Tundra
 			cboLanguage.Items.Add("ENGLISH");
 			cboLanguage.Items.Add("FRENCH");
 
-            txtContract.Text = MyAppSettings.Default.Contract; ;
+            txtContract.Text = MyAppSettings.Default.Contract;
 			txtLoopId.Text = MyAppSettings.Default.LoopId;  
 			txtCountry.Text = MyAppSettings.Default.CountryCode; 
 			txtCurrency.Text = MyAppSettings.Default.Currency;
